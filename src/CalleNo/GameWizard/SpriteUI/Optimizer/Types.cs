@@ -1,0 +1,5 @@
+namespace GameWizard.SpriteUI.Optimizer {
+    public enum eOptimezerMethod { 
+        Belgi
+    }
+}

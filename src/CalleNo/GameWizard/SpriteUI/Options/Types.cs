@@ -1,0 +1,5 @@
+namespace GameWizard.SpriteUI.Options {
+    public enum eBrushesType { 
+      Solid, LinearGradient, Hatch, Texture
+    }
+}

@@ -1,0 +1,4 @@
+using System.Drawing;
+namespace GameWizard.SpriteUI{
+    public delegate void PaintEvent(object o, Graphics g);
+}

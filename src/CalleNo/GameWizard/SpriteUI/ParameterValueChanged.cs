@@ -1,0 +1,3 @@
+namespace GameWizard.SpriteUI{
+    public delegate void ParameterValueChanged(object o);
+}

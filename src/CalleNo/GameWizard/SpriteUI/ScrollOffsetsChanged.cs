@@ -1,0 +1,3 @@
+namespace GameWizard.SpriteUI{
+    public delegate void ScrollOffsetsChanged(object o, int x, int y);
+}

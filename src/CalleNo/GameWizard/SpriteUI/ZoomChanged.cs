@@ -1,0 +1,3 @@
+namespace GameWizard.SpriteUI{
+    public delegate void ZoomChanged(object o, float zoom);
+}

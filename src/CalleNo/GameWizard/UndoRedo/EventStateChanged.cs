@@ -1,0 +1,3 @@
+namespace GameWizard.UndoRedo {
+    public delegate void EventStateChanged();
+}
