@@ -81,7 +81,7 @@ namespace GameWizard.SpriteModel
                 {
                     case eSpriteType.GameWizzardSprite:
 
-                        m.LoadFromXML(sprite, xNode, type);
+                        ((Entity)m).LoadFromXML(sprite, xNode, type);
                         nList = xNode.SelectNodes("./Module");
                         for (i = 0; i < nList.Count; ++i)
                         {

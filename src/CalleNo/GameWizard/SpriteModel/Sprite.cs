@@ -105,7 +105,7 @@ namespace GameWizard.SpriteModel {
             string workingDir = System.IO.Directory.GetCurrentDirectory();
             System.IO.Directory.SetCurrentDirectory(m_FileInfo.Directory.FullName);
             XmlDocument xDoc = new XmlDocument();
-            xDoc.Load(filePath);
+            xDoc.Load(m_FileInfo.FullName);
 
             XmlNode Sprite = xDoc.SelectSingleNode("./Sprite");
             LoadFromXML(this, Sprite, m_eSpriteType);

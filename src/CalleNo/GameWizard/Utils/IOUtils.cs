@@ -24,8 +24,8 @@ namespace GameWizard.Utils {
                 return path2;
 
             string path = "";
-            string[] paths1 = path1.Split(new char[] { '\\' });
-            string[] paths2 = path2.Split(new char[] { '\\' });
+            string[] paths1 = path1.Split(new char[] { Path.DirectorySeparatorChar });
+            string[] paths2 = path2.Split(new char[] { Path.DirectorySeparatorChar });
             int s = -1; //start
             for (int i = 0; i < paths1.Length; i++) {
                 if (s == -1)
@@ -33,12 +33,12 @@ namespace GameWizard.Utils {
                         s = i;
                     }
                 if (s != -1) {
-                    path += ".." + '\\';
+                    path += ".." + Path.DirectorySeparatorChar;
                 }
             }
             if (s == -1) s = paths1.Length;
             for (int i = s; i < paths2.Length; i++) {
-                path += paths2[i] + '\\';
+                path += paths2[i] + Path.DirectorySeparatorChar;
             }
             if (path.Length > 0) path = path.Substring(0, path.Length - 1);
             return path;

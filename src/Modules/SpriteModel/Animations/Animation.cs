@@ -153,7 +153,7 @@ namespace GameWizard.SpriteModel
             {
                 flname = true;
             }
-            xChild = xNodePreset.SelectSingleNode("./FrameLinkomment");
+            xChild = xNodePreset.SelectSingleNode("./FrameLinkComment");
             if (xChild != null)
             {
                 flcomment = true;
