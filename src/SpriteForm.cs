@@ -8,23 +8,12 @@ namespace GameWizard.SpriteUI
 {
     partial class ChildSprite
     {
-        public enum eTools
-        {
-            None,
-            Move,
-            Resize,
-            Rotate,
-            Pan,
-            Select,
-            Wand
-        };
-
         #region Picture Box Events       
 
         private void pictureBoxBackBuffer_MouseDown(object sender, MouseEventArgs e)
         {
             Point p = e.Location;
-            Sprite.ScreenPointToLocalSpace(ref p);
+            Sprite.ScreenPointToLocalSpace(ref p, SpriteModel.eTransforms.All);
 
             pictureBoxBackBuffer.Focus();
 
@@ -186,7 +175,7 @@ namespace GameWizard.SpriteUI
                             case eTools.Wand:
                                 {
                                     Sprite.urManager.BeginAction("New Entity");
-                                    Point pp = Sprite.ScreenPointToLocalSpace(ref p);
+                                    Point pp = Sprite.ScreenPointToLocalSpace(ref p, SpriteModel.eTransforms.All);
                                     Sprite.InitScan();
                                     ModuleUI module = null;
                                     switch (Sprite.GetSelectedEntityType())
@@ -319,7 +308,7 @@ namespace GameWizard.SpriteUI
             {
                 case MouseButtons.Left:
                     {
-                        Sprite.ScreenPointToLocalSpace(ref p);
+                        Sprite.ScreenPointToLocalSpace(ref p, SpriteModel.eTransforms.All);
                         switch (m_eTool)
                         {
                             case eTools.Move:
@@ -588,11 +577,6 @@ namespace GameWizard.SpriteUI
 
             pictureBoxBackBuffer.Refresh();
         }
-        void ChangeEditTool(eTools newTool)
-        {
-            m_eTool = newTool;
-        }
-
         #endregion
 
         #region Key Events
@@ -983,7 +967,7 @@ namespace GameWizard.SpriteUI
             for (int i = 0; i < selectedObjects.Length; i++)
             {
                 Type t = selectedObjects[i].GetType();
-                System.Reflection.PropertyInfo prop = t.GetProperty(selectedGridItem.Label);
+                System.Reflection.PropertyInfo prop = t.GetProperty(selectedGridItem.PropertyDescriptor.Name);
                 object newprop = prop.GetValue(selectedObjects[i], null);
                 if (!newprop.Equals(selectedObjectsValues[i]))
                 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using GameWizard.DataAccess;
 
 namespace GameWizard.UndoRedo
 {
@@ -205,7 +204,6 @@ namespace GameWizard.UndoRedo
 				return null;
 		}
 
-		public delegate void EventStateChanged();
 		public event EventStateChanged StateChanged;
 
 		private void OnStateChange()

@@ -54,6 +54,9 @@ namespace GameWizard.SpriteUI
             Sprite.ox = optionsParams.OffsetX;
             Sprite.oy = optionsParams.OffsetY;
             Sprite.Zoom = optionsParams.Zoom;
+            pictureBoxBackBuffer.ScrollX = optionsParams.OffsetX;
+            pictureBoxBackBuffer.ScrollY = optionsParams.OffsetY;
+            pictureBoxBackBuffer.Zoom = optionsParams.Zoom;
             tsbViewAxes.Checked = optionsParams.AxesVisible;
             tsbViewBackground.Checked = optionsParams.EnabledBackground;
             tsbViewMajorGrid.Checked = optionsParams.MajorGridVisible;
@@ -175,7 +178,7 @@ namespace GameWizard.SpriteUI
             pen.StartCap = System.Drawing.Drawing2D.LineCap.NoAnchor;
             pen.EndCap = System.Drawing.Drawing2D.LineCap.NoAnchor;
             pen.DashStyle = style;
-            Sprite.ApplyTransforms(ref g);
+            Sprite.ApplyTransforms(ref g, eTransforms.All);
             g.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.None;
             RectangleF clipRect = g.VisibleClipBounds;
             // Draw up
@@ -190,7 +193,7 @@ namespace GameWizard.SpriteUI
             {
                 GraphicUtils.DrawLine(g, pen, xl, clipRect.Top, xl, clipRect.Bottom, 1);
             }
-            Sprite.RevertTransforms(ref g);
+            Sprite.RevertTransforms(ref g, eTransforms.All);
         }
 
         private void DrawAxes(Graphics g)
@@ -199,13 +202,13 @@ namespace GameWizard.SpriteUI
             gp.DashStyle = optionsParams.AxesDashStyle;
             gp.StartCap = System.Drawing.Drawing2D.LineCap.NoAnchor;
             gp.EndCap = System.Drawing.Drawing2D.LineCap.NoAnchor;
-            Sprite.ApplyTransforms(ref g);
+            Sprite.ApplyTransforms(ref g, eTransforms.All);
             g.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.None;
             RectangleF clipRect = g.VisibleClipBounds;
             GraphicUtils.DrawLine(g, gp, clipRect.Left, 0, clipRect.Right, 0, 1);
             GraphicUtils.DrawLine(g, gp, 0, clipRect.Top, 0, clipRect.Bottom, 1);
             GraphicUtils.DrawString(g, 0 + "," + 0, Brushes.Black, 0, 0, Sprite.StringFormat);
-            Sprite.RevertTransforms(ref g);
+            Sprite.RevertTransforms(ref g, eTransforms.All);
         }
 
         private void pictureBoxBackBuffer_Paint(object sender, Graphics g)
@@ -386,7 +389,7 @@ namespace GameWizard.SpriteUI
         private void pictureBoxBackBuffer_MouseMove(object sender, MouseEventArgs e)
         {
             Point screenPoint = e.Location;
-            Point localPoint = Sprite.ScreenPointToLocalSpace(ref screenPoint);
+            Point localPoint = Sprite.ScreenPointToLocalSpace(ref screenPoint, eTransforms.All);
 
             toolStripStatusLabelX.Text = "X: " + localPoint.X;
             toolStripStatusLabelY.Text = "Y: " + localPoint.Y;

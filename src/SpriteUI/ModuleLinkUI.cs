@@ -8,7 +8,6 @@ using GameWizard.Utils;
 using System.Windows.Forms;
 using GameWizard;
 using System.Drawing.Design;
-using GameWizard.SpriteUI.UndoRedo;
 using GameWizard.SpriteUI.PropertyGridEditors;
 
 namespace GameWizard.SpriteUI

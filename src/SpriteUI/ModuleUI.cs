@@ -5,12 +5,8 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using GameWizard.Debug;
-using GameWizard.Dialogs;
 using GameWizard.Utils;
 using GameWizard.SpriteModel;
-using GameWizard.SpriteModel.Converters;
-using GameWizard.SpriteModel.Converters.TreeConverters;
-using GameWizard.Serialization;
 
 namespace GameWizard.SpriteUI
 {

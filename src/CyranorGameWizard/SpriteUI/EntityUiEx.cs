@@ -1,7 +1,4 @@
 using System.ComponentModel;
-using Altseed;
-using GameWizard.Resources;
-using SubjectUI;
 
 namespace GameWizard.SpriteUI
 {

@@ -2,9 +2,6 @@ using System;
 using System.Windows.Forms;
 using Aga.Controls.Tree;
 using System.ComponentModel;
-using GameCore.Display;
-using GameCore;
-using Tao.OpenGl;
 using System.Threading;
 
 //The sprite workspace will consist of 3 panels. 
@@ -214,7 +211,7 @@ namespace GameWizard.SpriteUI
         private ToolStripMenuItem generateAFrameFromThisModuleToolStripMenuItem;
         private ToolStripMenuItem exportAsPNGsToolStripMenuItem;
 
-        private eTools m_eTool = eTools.SelectMoveScale;
+        private eTools m_eTool = eTools.None;
         public SpriteUI Sprite;
         private Boolean bDragging = false;
         private Object[] selectedObjects;

@@ -21,7 +21,7 @@ namespace GameWizard.SpriteUI
                 for (int i = 0; i < selectedObjects.Length; ++i)
                 {
                     Type type = selectedObjects[i].GetType();
-                    PropertyInfo info = type.GetProperty(selectedGridItem.Label);
+                    PropertyInfo info = type.GetProperty(e.NewSelection.PropertyDescriptor.Name);
                     selectedObjectsValues[i] = info.GetValue(selectedObjects[i], null);
                 }
             }
@@ -641,7 +641,6 @@ namespace GameWizard.SpriteUI
 
 		#region Drag & Drop
 
-        enum DropLocation { Above, Below, Inner };
 
 		private void treeSprite_ItemDrag(object sender, ItemDragEventArgs e)
 		{

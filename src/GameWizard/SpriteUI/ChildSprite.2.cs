@@ -11,17 +11,13 @@ using System.Drawing.Drawing2D;
 using GameWizard.UndoRedo;
 
 
-using Aga.Controls;
 using Aga.Controls.Tree;
 using Aga.Controls.Tree.NodeControls;
 
-using Util;
 using GameWizard.Utils;
 using GameWizard.UI;
 
-using AxisAlignedBoundingBox;
 
-using SpritePackage;
 
 
 /// <summary>

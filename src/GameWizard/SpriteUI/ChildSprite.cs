@@ -5,8 +5,6 @@ namespace GameWizard.SpriteUI
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using Aga.Controls.Tree;
-	using GameWizard.Option;
-	using SpriteGame;
 	using Aga.Controls.Tree.NodeControls;
 	using System.IO;
 	using System.Collections.Generic;

@@ -30,7 +30,10 @@ namespace GameWizard.SpriteUI
             StringFormat.Alignment = StringAlignment.Near;
             StringFormat.FormatFlags = StringFormatFlags.DirectionRightToLeft;
             PaintableArea = paintableArea;
+            if (cs == null || treeView != cs.treeSpriteAdv) // a tree of its own (module optimizer): the window's NodeAdded handler does not see it
+                treeView.NodeAdded += delegate(object sender, TreeViewAdvEventArgs e) { EntityUI ui = GetEntity(e.Node); if (ui != null) ui.m_TreeNodeAdv = e.Node; };
             this.treeView = treeView;
+            iconMaker.Sprite = this;
             Init();
             loading = false;
         }
@@ -275,7 +278,7 @@ namespace GameWizard.SpriteUI
             if (parent == null)
             {
                 TreeModel tree = new TreeModel();
-                csParent.treeSpriteAdv.Model = tree;
+                treeView.Model = tree;
                 tree.Nodes.Add(node);
             }
             else
@@ -305,7 +308,7 @@ namespace GameWizard.SpriteUI
             if (parent == null)
             {
                 TreeModel tree = new TreeModel();
-                csParent.treeSpriteAdv.Model = tree;
+                treeView.Model = tree;
                 tree.Nodes.Add(node);
             }
             else

@@ -1,5 +1,4 @@
 using System;
-using SpritePackage;
 
 namespace GameWizard.UndoRedo
 {

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using GameWizard.Debug;
 using GameWizard.SpriteModel;
 using GameWizard.Utils;
-using GameWizard.Utils.Layout;
 
 namespace GameWizard.SpriteUI
 {

@@ -8,7 +8,6 @@ using System.Drawing.Printing;
 using System.Threading;
 using System.Windows.Forms;
 using GameWizard.Utils;
-using GameWizard.Resources;
 using GameWizard.SpriteModel;
 
 namespace GameWizard.SpriteUI

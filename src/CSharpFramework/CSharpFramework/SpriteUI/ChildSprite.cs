@@ -327,6 +327,7 @@ namespace GameWizard.SpriteUI
                 var entityType = Sprite.GetEntityType(hitModule.m_TreeNodeAdv);
                 if (entityType == eTreeRootType.Frame)
                 {
+                    tsmiPBFrameWhereIsUsed.Visible = true;
                     foreach (AnimationUI anim in Sprite.Animations.Items)
                     {
                         foreach (FrameLinkUI frameLink in anim.Items)
@@ -346,8 +347,8 @@ namespace GameWizard.SpriteUI
                 }
                 else
                 {
-                    whereIsIusedToolStripMenuItem1.Visible = false;
-                    whereIsIusedToolStripMenuItem1.DropDownItems.Clear();
+                    tsmiPBFrameWhereIsUsed.Visible = false;
+                    tsmiPBFrameWhereIsUsed.DropDownItems.Clear();
                 }
             }
         }
@@ -435,6 +436,9 @@ namespace GameWizard.SpriteUI
                 Sprite.ox = optionsParams.OffsetX;
                 Sprite.oy = optionsParams.OffsetY;
                 Sprite.Zoom = optionsParams.Zoom;
+                pictureBoxBackBuffer.ScrollX = optionsParams.OffsetX;
+                pictureBoxBackBuffer.ScrollY = optionsParams.OffsetY;
+                pictureBoxBackBuffer.Zoom = optionsParams.Zoom;
 
                 tsbViewAxes.Checked = optionsParams.AxesVisible;
                 tsbViewBackground.Checked = optionsParams.EnabledBackground;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
-using Aga.Controls.Tree;
 
 namespace GameWizard.SpriteUI.PropertyGridEditors
 {

@@ -5,7 +5,6 @@ using GameWizard.SpriteModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
-using GameWizard.Dialogs;
 using System.Windows.Forms;
 using GameWizard.Utils;
 

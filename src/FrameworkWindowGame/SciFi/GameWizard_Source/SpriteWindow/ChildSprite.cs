@@ -132,6 +132,7 @@ namespace GameWizard.SpriteUI
 
                     case eTreeRootType.ModuleLink:
                         {
+                            FrameUI frame;
                             switch ( droppedFiledType )
                             {
                                 case eTreeRootType.ModuleLink:
@@ -314,6 +315,7 @@ namespace GameWizard.SpriteUI
 
                     case eTreeRootType.FrameLink:
                         {
+                            FrameUI frame; AnimationUI animation;
                             switch ( droppedFiledType )
                             {
                                 case eTreeRootType.FrameLink:
