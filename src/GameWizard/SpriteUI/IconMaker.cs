@@ -34,15 +34,6 @@ namespace GameWizard.SpriteUI
             get { return m_nProgress; }
         }
 
-        public IconMaker()
-        {
-        }
-
-        public IconMaker(SpriteUI sprite)
-        {
-            Sprite = sprite;
-        }
-
         public void Start()
         {
             Stop();
