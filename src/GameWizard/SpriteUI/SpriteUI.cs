@@ -30,8 +30,6 @@ namespace GameWizard.SpriteUI
             StringFormat.Alignment = StringAlignment.Near;
             StringFormat.FormatFlags = StringFormatFlags.DirectionRightToLeft;
             PaintableArea = paintableArea;
-            if (cs == null || treeView != cs.treeSpriteAdv) // a tree of its own (module optimizer): the window's NodeAdded handler does not see it
-                treeView.NodeAdded += delegate(object sender, TreeViewAdvEventArgs e) { EntityUI ui = GetEntity(e.Node); if (ui != null) ui.m_TreeNodeAdv = e.Node; };
             this.treeView = treeView;
             iconMaker.Sprite = this;
             Init();

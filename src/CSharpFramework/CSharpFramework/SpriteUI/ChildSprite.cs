@@ -362,7 +362,9 @@ namespace GameWizard.SpriteUI
             mdOptUI.nudX.Value = optionsParams.DefaultWidth;
             mdOptUI.nudY.Value = optionsParams.DefaultHeight;
 
-            SpriteUI nSprite = new SpriteUI(this, pictureBoxBackBuffer, new Aga.Controls.Tree.TreeViewAdv(), scMainRight.Panel2);
+            Aga.Controls.Tree.TreeViewAdv nTree = new Aga.Controls.Tree.TreeViewAdv();
+            nTree.NodeAdded += treeSpriteAdv_NodeAdded; // the copy's nodes stay in a tree of their own
+            SpriteUI nSprite = new SpriteUI(this, pictureBoxBackBuffer, nTree, scMainRight.Panel2);
 
             nSprite.CreateNodes();
             nSprite.loadAll = true;
