@@ -148,7 +148,7 @@ namespace GameWizard.SpriteUI
             Sprite.urManager.BeginAction("Move Image Left");
             EntityUI link = Sprite.SelectedImage;
             int oldIndex = Sprite.SelectedImageIndex - 1;
-            Sprite.MoveImage(-1, Sprite.SelectedImageIndex - 1);
+            Sprite.MoveImage(-1, Sprite.SelectedImageIndex);
             link.MoveItem(oldIndex);
             Sprite.urManager.EndAction();
             CanMoveImage();
@@ -161,7 +161,7 @@ namespace GameWizard.SpriteUI
             Sprite.urManager.BeginAction("Move Image Right");
             EntityUI link = Sprite.SelectedImage;
             int oldIndex = Sprite.SelectedImageIndex + 1 + 1;
-            Sprite.MoveImage(1, Sprite.SelectedImageIndex + 1);
+            Sprite.MoveImage(1, Sprite.SelectedImageIndex);
             link.MoveItem(oldIndex);
             Sprite.urManager.EndAction();
             CanMoveImage();

@@ -828,7 +828,7 @@ namespace GameWizard.SpriteUI
 			this.tstbDepth.Size = new System.Drawing.Size(100, 21);
 			this.tstbDepth.Text = "5";
 			this.tstbDepth.TextBoxTextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-			this.tstbDepth.KeyDown += new System.Windows.Forms.KeyEventHandler(this.tstbDepth_KeyDown);
+			this.tstbDepth.KeyUp += new System.Windows.Forms.KeyEventHandler(this.tstbDepth_KeyDown);
 			// 
 			// tsUndoRedo
 			// 

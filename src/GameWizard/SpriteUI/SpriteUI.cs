@@ -582,7 +582,7 @@ namespace GameWizard.SpriteUI
 				for (int i = selectedItems.Count - 1; i >= 0; --i)
 				{
 					SpriteImageUI simg = selectedItems[i] as SpriteImageUI;
-					MoveImage(dir, simg.Index + dir);
+					MoveImage(dir, simg.Index);
 				}
 			}
 			else
@@ -590,7 +590,7 @@ namespace GameWizard.SpriteUI
 				for (int i = 0; i < selectedItems.Count; ++i)
 				{
 					SpriteImageUI simg = selectedItems[i] as SpriteImageUI;
-					MoveImage(dir, simg.Index + dir);
+					MoveImage(dir, simg.Index);
 				}
 			}
             

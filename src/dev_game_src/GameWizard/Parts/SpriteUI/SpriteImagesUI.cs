@@ -122,11 +122,13 @@ namespace GameWizard.SpriteUI
         public override void RemoveItem(EntityUI ent)
         {
             if(ent.Index < this.thumbs.Count) {
-                this.ThumbsControl.Controls.Remove(this.thumbs[ent.Index]);
-                this.thumbs.RemoveAt(ent.Index);
+                this.ThumbsControl.Controls.Remove(this.thumbs[this.thumbs.Count - 1]);
+                this.thumbs.RemoveAt(this.thumbs.Count - 1);
             }
             this.Entity.Items.Remove((ent as SpriteImageUI).Entity);
             base.RemoveItem(ent);
+            foreach(EntityUI img in this.Items)
+                img.IsThumbDirty = true;
             if(this.selectedImage >= this.Count - 1)
                 this.selectedImage = this.Count - 1;
             else if(this.Count == 0)
