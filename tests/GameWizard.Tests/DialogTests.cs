@@ -52,7 +52,8 @@ namespace GameWizard.Tests
             Sprite sprite = new Sprite();
             sprite.m_SpriteImages.AddImage(new SpriteImage(png));
             sprite.m_Modules.Items.Add(NewModule(3, 2, 7, 5));
-            SpriteUI.SpriteUI ui = new SpriteUI.SpriteUI(new ChildSprite(), null, new Aga.Controls.Tree.TreeViewAdv(), null);
+            ChildSprite cs = new ChildSprite(); // disposed below: its loading timer would tick into later tests
+            SpriteUI.SpriteUI ui = new SpriteUI.SpriteUI(cs, null, new Aga.Controls.Tree.TreeViewAdv(), null);
             ui.CreateNodes();
             ui.SetSprite(sprite);
 
@@ -66,6 +67,7 @@ namespace GameWizard.Tests
                 Assert.Equal(new Size(7, 5), bmp.Size);
                 Assert.Equal(src.GetPixel(3 + 6, 2 + 4), bmp.GetPixel(6, 4));
             }
+            cs.Dispose();
         }
 
         [Fact] // J20

@@ -813,14 +813,14 @@ namespace GameWizard.SpriteUI
 			int[,] bmpData = new int[m.Height, m.Width];
 
 			Bitmap b = SelectedImage.Image as Bitmap;
-			BitmapData data = b.LockBits(new Rectangle(m.X, m.Y, m.Width, m.Height), ImageLockMode.ReadOnly, b.PixelFormat);
+			BitmapData data = b.LockBits(new Rectangle(0, 0, b.Width, b.Height), ImageLockMode.ReadOnly, b.PixelFormat);
 
 			unsafe
 			{
 				for (int j = 0; j < m.Height; ++j)
 				{
 					byte* ptr = (byte*)data.Scan0;
-					ptr += data.Stride * j;
+					ptr += data.Stride * (m.Y + j) + m.X * 4;
 					for (int i = 0; i < m.Width; ++i)
 					{
 						bmpData[j, i] = 0;
