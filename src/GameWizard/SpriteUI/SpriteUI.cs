@@ -580,7 +580,7 @@ namespace GameWizard.SpriteUI
 				for (int i = selectedItems.Count - 1; i >= 0; --i)
 				{
 					SpriteImageUI simg = selectedItems[i] as SpriteImageUI;
-					MoveImage(dir, simg.Index + dir);
+					MoveImage(dir, simg.Index);
 				}
 			}
 			else
@@ -588,7 +588,7 @@ namespace GameWizard.SpriteUI
 				for (int i = 0; i < selectedItems.Count; ++i)
 				{
 					SpriteImageUI simg = selectedItems[i] as SpriteImageUI;
-					MoveImage(dir, simg.Index + dir);
+					MoveImage(dir, simg.Index);
 				}
 			}
             
@@ -811,14 +811,14 @@ namespace GameWizard.SpriteUI
 			int[,] bmpData = new int[m.Height, m.Width];
 
 			Bitmap b = SelectedImage.Image as Bitmap;
-			BitmapData data = b.LockBits(new Rectangle(m.X, m.Y, m.Width, m.Height), ImageLockMode.ReadOnly, b.PixelFormat);
+			BitmapData data = b.LockBits(new Rectangle(0, 0, b.Width, b.Height), ImageLockMode.ReadOnly, b.PixelFormat);
 
 			unsafe
 			{
 				for (int j = 0; j < m.Height; ++j)
 				{
 					byte* ptr = (byte*)data.Scan0;
-					ptr += data.Stride * j;
+					ptr += data.Stride * (m.Y + j) + m.X * 4;
 					for (int i = 0; i < m.Width; ++i)
 					{
 						bmpData[j, i] = 0;
