@@ -186,9 +186,11 @@ namespace GameWizard.SpriteUI
 		{
 			int idAdd = m_Root.m_vUsedIds[m_Root.m_vUsedIds.Count - 1];
 			int imgId = SpriteImages.Count;
+			urManager.BeginAction("Import Sprite");
 			for (int i = 0; i < spr.m_SpriteImages.Count; ++i)
 			{
 				spr.m_SpriteImages.Items[i].m_nId += idAdd;
+				Entity.m_SpriteImages.AddImage(spr.m_SpriteImages.Items[i]);
 				SpriteImageUI simg = new SpriteImageUI(spr.m_SpriteImages.Items[i]);
 				SpriteImages.AddImage(simg);
 			}
@@ -197,6 +199,7 @@ namespace GameWizard.SpriteUI
 			{
 				spr.m_Modules.Items[i].m_nId += idAdd;
 				spr.m_Modules.Items[i].m_nImageId += imgId;
+				Entity.m_Modules.Items.Add(spr.m_Modules.Items[i]);
 				ModuleUI m = new ModuleUI(spr.m_Modules.Items[i]);
 				Modules.AddModule(m);
 			}
@@ -208,7 +211,9 @@ namespace GameWizard.SpriteUI
 				for (int j = 0; j < fram.Count; ++j)
 				{
 					((ModuleLink)fram.Items[j]).m_nId += idAdd;
+					((ModuleLink)fram.Items[j]).m_nModuleId += idAdd;
 				}
+				Entity.m_Frames.Items.Add(fram);
 				FrameUI f = new FrameUI(fram);
 				Frames.AddFrame(f);
 			}
@@ -220,10 +225,13 @@ namespace GameWizard.SpriteUI
 				for (int j = 0; j < anim.Count; ++j)
 				{
 					((FrameLink)anim.Items[j]).m_nId += idAdd;
+					((FrameLink)anim.Items[j]).m_nFrameId += idAdd;
 				}
+				Entity.m_Animations.Items.Add(anim);
 				AnimationUI a = new AnimationUI(anim);
 				Animations.AddAnimation(a);
 			}
+			urManager.EndAction();
 
 		}
 
