@@ -58,7 +58,7 @@ namespace GameWizard.Tests
             return sprite;
         }
 
-        static void Save(Sprite sprite, string path)
+        internal static void Save(Sprite sprite, string path)
         {
             // as Sprite.SaveToXml(string), which needs Assembly.GetEntryAssembly() (null in a test host)
             string cwd = Directory.GetCurrentDirectory();
