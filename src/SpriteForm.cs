@@ -955,6 +955,7 @@ namespace GameWizard.SpriteUI
 
             Sprite.urManager.EndAction();
             pictureBoxBackBuffer.Refresh();
+            propertyGrid.Refresh();
         }
         #endregion
 

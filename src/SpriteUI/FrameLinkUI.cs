@@ -1089,12 +1089,19 @@ namespace GameWizard.SpriteUI
 
         #region Moving
 
+        public override void StartMoving(ref Point ScreenPoint)
+        {
+            Point WorldPoint = ScreenPointToLocalSpace(ref ScreenPoint, eTransforms.AllParrent);
+            base.StartMoving(ref WorldPoint);
+        }
+
         /// <summary>
         /// Stop moving entity
         /// </summary>
         /// <param name="WorldPoint">Position in global space</param>
-        public override void EndMoving(ref Point WorldPoint)
+        public override void EndMoving(ref Point ScreenPoint)
         {
+            Point WorldPoint = ScreenPointToLocalSpace(ref ScreenPoint, eTransforms.AllParrent);
             if (this.SpriteUI.urManager.CurrentAction != null)
             {
                 if (WorldPoint.X - this.currentPoint.X != 0)
@@ -1119,8 +1126,9 @@ namespace GameWizard.SpriteUI
         /// Continue moving entity
         /// </summary>
         /// <param name="WorldPoint">Position in global space</param>
-        public override void Move(ref Point WorldPoint)
+        public override void Move(ref Point ScreenPoint)
         {
+            Point WorldPoint = ScreenPointToLocalSpace(ref ScreenPoint, eTransforms.AllParrent);
             if (this.SpriteUI.urManager.CurrentAction != null)
             {
                 if (WorldPoint.X - this.currentPoint.X != 0)

@@ -613,14 +613,14 @@ namespace GameWizard.SpriteUI
 
         public override void StartMoving(ref Point ScreenPoint)
         {
-            Point point = ScreenPointToLocalSpace(ref ScreenPoint, eTransforms.NoScale | eTransforms.NoRotate);
+            Point point = ScreenPointToLocalSpace(ref ScreenPoint, eTransforms.AllParrent);
 
             base.StartMoving(ref point);
         }
 
         public override void EndMoving(ref Point ScreenPoint)
         {
-            Point point = ScreenPointToLocalSpace(ref ScreenPoint, eTransforms.NoScale | eTransforms.NoRotate);
+            Point point = ScreenPointToLocalSpace(ref ScreenPoint, eTransforms.AllParrent);
 
             if (SpriteUI.urManager.CurrentAction != null)
             {
@@ -639,7 +639,7 @@ namespace GameWizard.SpriteUI
 
         public override void Move(ref Point ScreenPoint)
         {
-            Point point = ScreenPointToLocalSpace(ref ScreenPoint, eTransforms.NoScale | eTransforms.NoRotate);
+            Point point = ScreenPointToLocalSpace(ref ScreenPoint, eTransforms.AllParrent);
 
             if (SpriteUI.urManager.CurrentAction != null)
             {

@@ -127,6 +127,14 @@ namespace GameWizard.SpriteUI
                 Paint(this, g);
         }
 
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            // the arrow keys nudge the selection (ChildSprite.ProcessCmdKey): they must not move the focus away
+            if (keyData == Keys.Left || keyData == Keys.Right || keyData == Keys.Up || keyData == Keys.Down)
+                return true;
+            return base.ProcessDialogKey(keyData);
+        }
+
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             float zoom = e.Delta > 0 ? m_fZoom * ZOOM_STEP : m_fZoom / ZOOM_STEP;

@@ -271,6 +271,7 @@ namespace GameWizard.SpriteUI
 
         private void tsmiPBAddModuleLink_Click(object sender, EventArgs e)
         {
+            tsbAdd_Click(sender, e);
             switch (Sprite.GetSelectedEntityType())
             {
                 case eTreeRootType.Frame:
