@@ -884,6 +884,8 @@ namespace GameWizard.SpriteUI
                 Sprite.urManager.PopAction();
             }
             Sprite.urManager.EndAction();
+            pictureBoxBackBuffer.Refresh();
+            propertyGrid.Refresh();
         }
         private void exportAsPNGsToolStripMenuItem_Click(object sender, EventArgs e)
         {

@@ -471,6 +471,8 @@ namespace GameWizard.SpriteUI
                     node.Collapse();
                 }
                 this.Refresh();
+                pictureBoxBackBuffer.Refresh();
+                propertyGrid.Refresh();
             }
             else
             {
