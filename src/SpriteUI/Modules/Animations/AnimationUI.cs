@@ -391,8 +391,8 @@ namespace GameWizard.SpriteUI
             {
                 int x = fl.X;
                 int y = fl.Y;
-                fl.X = -y;
-                fl.Y = x;
+                fl.X = angle > 0 ? -y : y;
+                fl.Y = angle > 0 ? x : -x;
                 fl.TransformRotate(angle);
             }
 
