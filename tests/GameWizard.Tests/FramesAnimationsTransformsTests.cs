@@ -129,6 +129,17 @@ namespace GameWizard.Tests
             Assert.Equal(3, s.Frames.Count);
             Assert.Equal(m1.Id, ((ModuleLinkUI)s.Frames.Items[2].Items[0]).ModuleID);
 
+            Select(frame); // the module strip's menu, beside the thumbs and over module 1's thumb
+            ToolStripItem generate = Get<ToolStripItem>("generateAFrameFromThisModuleToolStripMenuItem");
+            Control thumbs = s.Modules.ThumbsControl;
+            Cursor.Position = thumbs.PointToScreen(new Point(thumbs.Width - 1, thumbs.Height - 1));
+            Call("cmsModules_Opening", null, new CancelEventArgs());
+            Assert.False(generate.Enabled);
+            Cursor.Position = thumbs.Controls[1].PointToScreen(new Point(5, 5));
+            Call("cmsModules_Opening", null, new CancelEventArgs());
+            generate.PerformClick();
+            Assert.Equal(m1.Id, ((ModuleLinkUI)s.Frames.Items[3].Items[0]).ModuleID);
+
             Select(link);
             Drag(Screen(5, 5), Screen(25, 15)); // the link follows the pointer
             Assert.Equal(new Point(20, 10), new Point(link.X, link.Y));

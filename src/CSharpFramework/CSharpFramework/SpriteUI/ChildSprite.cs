@@ -55,6 +55,7 @@ namespace GameWizard.SpriteUI
                 tsmiDeleteModule.Enabled = false;
                 tsmiMoveLeftModule.Enabled = false;
                 tsmiMoveRightModule.Enabled = false;
+                generateAFrameFromThisModuleToolStripMenuItem.Enabled = false;
 
                 return;
             }
@@ -62,6 +63,7 @@ namespace GameWizard.SpriteUI
             Sprite.Modules.pbThumbs_Click(pb, EventArgs.Empty);
 
             tsmiDeleteModule.Enabled = true;
+            generateAFrameFromThisModuleToolStripMenuItem.Enabled = true;
             int index = Sprite.Modules.ThumbsControl.Controls.IndexOf(pb);
 
             if (index != 0)
