@@ -884,6 +884,8 @@ namespace GameWizard.SpriteUI
                 Sprite.urManager.PopAction();
             }
             Sprite.urManager.EndAction();
+            pictureBoxBackBuffer.Refresh();
+            propertyGrid.Refresh();
         }
         private void exportAsPNGsToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -955,6 +957,7 @@ namespace GameWizard.SpriteUI
 
             Sprite.urManager.EndAction();
             pictureBoxBackBuffer.Refresh();
+            propertyGrid.Refresh();
         }
         #endregion
 
