@@ -33,7 +33,7 @@ namespace GameWizard.SpriteUI
                             switch ( droppedFiledType )
                             {
                                 case eTreeRootType.Module:
-                                    if ( ( e.KeyState & ( int )Keys.Control ) != 0 ) // Ctrl button pressed - clone
+                                    if ( ( ModifierKeys & Keys.Control ) != 0 ) // Ctrl button pressed - clone
                                     {
                                         Sprite.urManager.BeginAction( "Clone Modules" );
                                         copySelectedNodes.Sort( TreeComp );
@@ -136,7 +136,7 @@ namespace GameWizard.SpriteUI
                             switch ( droppedFiledType )
                             {
                                 case eTreeRootType.ModuleLink:
-                                    if ( ( e.KeyState & ( int )Keys.Control ) != 0 || e.Effect == DragDropEffects.Copy )
+                                    if ( ( ModifierKeys & Keys.Control ) != 0 || e.Effect == DragDropEffects.Copy )
                                     {
                                         Sprite.urManager.BeginAction( "Clone ModuleLinks" );
                                         if ( nodeAdv.Parent == treeSpriteAdv.SelectedNode.Parent )
@@ -218,7 +218,7 @@ namespace GameWizard.SpriteUI
                             switch ( droppedFiledType )
                             {
                                 case eTreeRootType.Frame:
-                                    if ( ( e.KeyState & ( int )Keys.Control ) != 0 ) // Ctrl button pressed - clone
+                                    if ( ( ModifierKeys & Keys.Control ) != 0 ) // Ctrl button pressed - clone
                                     {
                                         Sprite.urManager.BeginAction( "Clone frames" );
                                         copySelectedNodes.Sort( TreeComp );
@@ -319,7 +319,7 @@ namespace GameWizard.SpriteUI
                             switch ( droppedFiledType )
                             {
                                 case eTreeRootType.FrameLink:
-                                    if ( ( e.KeyState & ( int )Keys.Control ) != 0 || e.Effect == DragDropEffects.Copy )
+                                    if ( ( ModifierKeys & Keys.Control ) != 0 || e.Effect == DragDropEffects.Copy )
                                     {
                                         if ( nodeAdv.Parent == treeSpriteAdv.SelectedNode.Parent )
                                         {
@@ -404,7 +404,7 @@ namespace GameWizard.SpriteUI
                             switch ( droppedFiledType )
                             {
                                 case eTreeRootType.Animation:
-                                    if ( ( e.KeyState & ( int )Keys.Control ) != 0 ) // Ctrl button pressed - clone
+                                    if ( ( ModifierKeys & Keys.Control ) != 0 ) // Ctrl button pressed - clone
                                     {
                                         Sprite.urManager.BeginAction( "Clone animations" );
                                         copySelectedNodes.Sort( TreeComp );
@@ -505,7 +505,7 @@ namespace GameWizard.SpriteUI
                             {
                                 // Destination EntityType(droppedFiledType)
                                 case eTreeRootType.Module:
-                                    if ( ( e.KeyState & ( int )Keys.Control ) != 0 ) // Ctrl button pressed - clone
+                                    if ( ( ModifierKeys & Keys.Control ) != 0 ) // Ctrl button pressed - clone
                                     {
                                         e.Effect = DragDropEffects.Copy;
                                     }
@@ -536,7 +536,7 @@ namespace GameWizard.SpriteUI
                                 case eTreeRootType.ModuleLink:
                                     if ( nodeAdv.Parent == treeSpriteAdv.SelectedNode.Parent )
                                     {
-                                        if ( ( e.KeyState & ( int )Keys.Control ) != 0 ) // Ctrl button pressed - clone
+                                        if ( ( ModifierKeys & Keys.Control ) != 0 ) // Ctrl button pressed - clone
                                         {
                                             e.Effect = DragDropEffects.Copy;
                                         }
@@ -569,7 +569,7 @@ namespace GameWizard.SpriteUI
                             {
                                 // Destination EntityType(droppedFiledType
                                 case eTreeRootType.Frame:
-                                    if ( ( e.KeyState & ( int )Keys.Control ) != 0 ) // Ctrl button pressed - clone
+                                    if ( ( ModifierKeys & Keys.Control ) != 0 ) // Ctrl button pressed - clone
                                     {
                                         e.Effect = DragDropEffects.Copy;
                                     }
@@ -603,7 +603,7 @@ namespace GameWizard.SpriteUI
                                 case eTreeRootType.FrameLink:
                                     if ( nodeAdv.Parent == treeSpriteAdv.SelectedNode.Parent )
                                     {
-                                        if ( ( e.KeyState & ( int )Keys.Control ) != 0 ) // Ctrl button pressed - clone
+                                        if ( ( ModifierKeys & Keys.Control ) != 0 ) // Ctrl button pressed - clone
                                         {
                                             e.Effect = DragDropEffects.Copy;
                                         }
@@ -635,7 +635,7 @@ namespace GameWizard.SpriteUI
                             {
                                 // Destination EntityType(droppedFiledType
                                 case eTreeRootType.Animation:
-                                    if ( ( e.KeyState & ( int )Keys.Control ) != 0 ) // Ctrl button pressed - clone
+                                    if ( ( ModifierKeys & Keys.Control ) != 0 ) // Ctrl button pressed - clone
                                     {
                                         e.Effect = DragDropEffects.Copy;
                                     }
@@ -702,7 +702,7 @@ namespace GameWizard.SpriteUI
                 if ( loc != prevDropLocation || nodeAdv != prevNode )
                 {
                     // erase previous graphic hint
-                    this.Refresh();
+                    treeSpriteAdv.Refresh();
                     // create graphics
                     Graphics g;
                     g = treeSpriteAdv.CreateGraphics();
