@@ -70,7 +70,7 @@ namespace GameWizard.Tests
             return cs;
         }
 
-        static ToolStripMenuItem Item(ToolStripItemCollection items, string text)
+        internal static ToolStripMenuItem Item(ToolStripItemCollection items, string text)
         {
             foreach (ToolStripMenuItem item in items.OfType<ToolStripMenuItem>())
             {
@@ -82,7 +82,7 @@ namespace GameWizard.Tests
         }
 
         /// <summary>Acts on the next dialog of type T once it is shown (the test waits in its ShowDialog).</summary>
-        static void Answer<T>(Action<T> act) where T : Form
+        internal static void Answer<T>(Action<T> act) where T : Form
         {
             Timer timer = new Timer();
             timer.Interval = 50;
