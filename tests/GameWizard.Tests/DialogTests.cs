@@ -82,7 +82,7 @@ namespace GameWizard.Tests
         }
 
         /// <summary>Acts on the next dialog of type T once it is shown (the test waits in its ShowDialog).</summary>
-        internal static void Answer<T>(Action<T> act) where T : Form
+        static void Answer<T>(Action<T> act) where T : Form
         {
             Timer timer = new Timer();
             timer.Interval = 50;

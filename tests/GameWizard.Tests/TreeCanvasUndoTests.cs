@@ -190,17 +190,20 @@ namespace GameWizard.Tests
                 Assert.Equal(deleted, Saved(cs));
                 undo.PerformClick();
 
+                ToolStripMenuItem edit = DialogTests.Item(wnd.MainMenuStrip.Items, "&Edit");
+                edit.ShowDropDown(); // looked at with nothing to redo: the shortcuts must still follow
+                edit.HideDropDown();
                 cs.treeSpriteAdv.SelectedNode = a.m_TreeNodeAdv;
                 Field<ToolStripButton>(cs, "tsbClone").PerformClick();
                 cs.treeSpriteAdv.SelectedNode = s.Frames.Items[0].m_TreeNodeAdv;
                 Field<ToolStripButton>(cs, "flipHtoolStripButton").PerformClick();
                 Application.DoEvents(); // the thumbs paint, as between two clicks
                 string edited = Saved(cs);
-                undo.PerformClick();
-                undo.PerformClick();
+                foreach (Keys k in new[] { Keys.Z, Keys.Z })
+                    Call(cs, typeof(ChildSprite), "ProcessCmdKey", Message.Create(cs.treeSpriteAdv.Handle, 0x100, IntPtr.Zero, IntPtr.Zero), Keys.Control | k);
                 Assert.Equal(start, Saved(cs));
-                redo.PerformClick();
-                redo.PerformClick();
+                foreach (Keys k in new[] { Keys.Y, Keys.Y })
+                    Call(cs, typeof(ChildSprite), "ProcessCmdKey", Message.Create(cs.treeSpriteAdv.Handle, 0x100, IntPtr.Zero, IntPtr.Zero), Keys.Control | k);
                 Assert.Equal(edited, Saved(cs));
                 Assert.Same(s.Frames.Items[0].m_TreeNodeAdv, cs.treeSpriteAdv.SelectedNode);
 

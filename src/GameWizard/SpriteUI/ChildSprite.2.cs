@@ -174,6 +174,9 @@ namespace GameWizard.SpriteUI
                 tsbRedo.Enabled = true;
             else
                 tsbRedo.Enabled = false;
+            // the menu items too: a disabled item ignores its shortcut (Ctrl+Z, Ctrl+Y)
+            undoToolStripMenuItem.Enabled = tsbUndo.Enabled;
+            redoToolStripMenuItem.Enabled = tsbRedo.Enabled;
         }
 
         #endregion
