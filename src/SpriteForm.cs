@@ -984,6 +984,7 @@ namespace GameWizard.SpriteUI
             selectedObjects = null;
             selectedObjectsValues = null;
             propertyGrid.Refresh();
+            propertyGrid_SelectedGridItemChanged(propertyGrid, new SelectedGridItemChangedEventArgs(null, propertyGrid.SelectedGridItem)); // Mono's Refresh selects a row without raising the event
 
         }
 

@@ -231,7 +231,13 @@ namespace GameWizard.Tests
                 cs.propertyGrid.SelectedGridItem = item;
                 item.PropertyDescriptor.SetValue(a, true);
                 Call(cs, typeof(ChildSprite), "propertyGrid_PropertyValueChanged", cs.propertyGrid, new PropertyValueChangedEventArgs(item, false));
+                GridItem next = cs.propertyGrid.SelectedGridItem; // the row the grid selects after an edit, with no selection event under Mono
+                next.PropertyDescriptor.SetValue(a, "edited");
+                Call(cs, typeof(ChildSprite), "propertyGrid_PropertyValueChanged", cs.propertyGrid, new PropertyValueChangedEventArgs(next, null));
 
+                DialogTests.Item(wnd.MainMenuStrip.Items, "Undo").PerformClick();
+                Assert.NotEqual("edited", next.PropertyDescriptor.GetValue(a));
+                Assert.True(a.ExportName);
                 DialogTests.Item(wnd.MainMenuStrip.Items, "Undo").PerformClick();
                 Assert.False(a.ExportName);
                 DialogTests.Item(wnd.MainMenuStrip.Items, "Redo").PerformClick();
