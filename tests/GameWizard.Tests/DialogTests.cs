@@ -6,7 +6,6 @@ using System.Drawing.Design;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using BindingFlags = System.Reflection.BindingFlags;
 using System.Windows.Forms;
 using Timer = System.Windows.Forms.Timer;
 using System.Windows.Forms.Design;
@@ -110,7 +109,7 @@ namespace GameWizard.Tests
                     Answer<OptionsForm>(f => { f.option.MajorGridStep = step; f.option.AxesVisible = false; f.AcceptButton.PerformClick(); });
                     Item(wnd.MainMenuStrip.Items, "&Option").PerformClick();
                     Assert.Equal(step, cs.optionsParams.MajorGridStep);
-                    Assert.False(((ToolStripButton)typeof(ChildSprite).GetField("tsbViewAxes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cs)).Checked);
+                    Assert.False(Editor.Field<ToolStripButton>(cs, "tsbViewAxes").Checked);
                     Assert.Equal(step, new OptionPatameters().MajorGridStep); // what the next start reads
 
                     Answer<OptionsForm>(f => { f.option.MajorGridStep = 1; f.CancelButton.PerformClick(); });
@@ -241,7 +240,7 @@ namespace GameWizard.Tests
                 Shown = lb.SelectedIndex;
                 Listed = lb.Items.Cast<object>().ToList();
                 lb.SelectedIndex = Choice;
-                typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lb, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0) });
+                Editor.Call(lb, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
             }
         }
 

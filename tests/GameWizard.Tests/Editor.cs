@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GameWizard.SpriteUI;
 
@@ -7,6 +8,20 @@ namespace GameWizard.Tests
     /// <summary>Opens the editor as a user does: the main window, then its File menu.</summary>
     static class Editor
     {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+        /// <summary>A field the object keeps to itself, such as a control of the editor window.</summary>
+        public static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, Any).GetValue(o);
+        }
+
+        /// <summary>Calls a method the object keeps to itself, such as a handler of the editor window.</summary>
+        public static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, Any).Invoke(o, args);
+        }
+
         public static MainWnd Start()
         {
             MainWnd wnd = new MainWnd();

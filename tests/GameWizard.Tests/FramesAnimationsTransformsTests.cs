@@ -45,12 +45,12 @@ namespace GameWizard.Tests
 
         T Get<T>(string name)
         {
-            return (T)typeof(ChildSprite).GetField(name, Any).GetValue(cs);
+            return Editor.Field<T>(cs, name);
         }
 
         void Call(string name, params object[] args)
         {
-            typeof(ChildSprite).GetMethod(name, Any).Invoke(cs, args);
+            Editor.Call(cs, name, args);
         }
 
         void Click(string item)

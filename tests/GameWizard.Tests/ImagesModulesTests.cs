@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using GameWizard.SpriteUI;
 using Xunit;
@@ -52,12 +51,12 @@ namespace GameWizard.Tests
 
         object Field(string name)
         {
-            return typeof(ChildSprite).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_Cs);
+            return Editor.Field<object>(m_Cs, name);
         }
 
         void Do(string handler, EventArgs e = null)
         {
-            typeof(ChildSprite).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m_Cs, new object[] { null, e ?? EventArgs.Empty });
+            Editor.Call(m_Cs, handler, null, e ?? EventArgs.Empty);
             Application.DoEvents();
         }
 

@@ -4,13 +4,13 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using GameWizard.SpriteModel;
 using GameWizard.SpriteUI;
 using GameWizard.SpriteUI.Export;
 using Xunit;
+using static GameWizard.Tests.Editor;
 
 namespace GameWizard.Tests
 {
@@ -51,16 +51,6 @@ namespace GameWizard.Tests
             return string.Join(";", TypeDescriptor.GetProperties(e).Cast<PropertyDescriptor>()
                 .Where(p => p.IsBrowsable).Select(p => p.Name + "=" + p.GetValue(e)))
                 + "[" + string.Join(",", e.Items.Select(Tree)) + "]";
-        }
-
-        static object Call(object o, string method, params object[] args)
-        {
-            return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-        }
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
         [Fact] // J4

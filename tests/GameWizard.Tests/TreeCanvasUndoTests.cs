@@ -10,7 +10,7 @@ using GameWizard.SpriteModel;
 using GameWizard.SpriteUI;
 using GameWizard.UndoRedo;
 using Xunit;
-using BindingFlags = System.Reflection.BindingFlags;
+using static GameWizard.Tests.Editor;
 using Timer = System.Windows.Forms.Timer;
 
 namespace GameWizard.Tests
@@ -52,19 +52,9 @@ namespace GameWizard.Tests
             return cs;
         }
 
-        static T Field<T>(ChildSprite cs, string name)
-        {
-            return (T)typeof(ChildSprite).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cs);
-        }
-
-        static void Call(object o, Type type, string name, params object[] args)
-        {
-            type.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-        }
-
         static void Mouse(Canvas cv, string on, MouseButtons b, int x, int y, int delta = 0)
         {
-            Call(cv, typeof(Control), on, new MouseEventArgs(b, 1, x, y, delta));
+            Call(cv, on, new MouseEventArgs(b, 1, x, y, delta));
         }
 
         /// <summary>The XML File > Save writes (its header needs the entry assembly, which a test host lacks).</summary>
@@ -81,8 +71,8 @@ namespace GameWizard.Tests
             Rectangle r = cs.treeSpriteAdv.GetNodeBounds(target.m_TreeNodeAdv);
             Point p = cs.treeSpriteAdv.PointToScreen(new Point(r.X + 4, above ? r.Top + 1 : r.Bottom - 2));
             DragEventArgs e = new DragEventArgs(null, 1, p.X, p.Y, DragDropEffects.All, DragDropEffects.None);
-            Call(cs, typeof(ChildSprite), "treeSprite_DragOver", cs.treeSpriteAdv, e);
-            Call(cs, typeof(ChildSprite), "treeSprite_DragDrop", cs.treeSpriteAdv, e);
+            Call(cs, "treeSprite_DragOver", cs.treeSpriteAdv, e);
+            Call(cs, "treeSprite_DragDrop", cs.treeSpriteAdv, e);
         }
 
         [Fact] // J12
@@ -200,10 +190,10 @@ namespace GameWizard.Tests
                 Application.DoEvents(); // the thumbs paint, as between two clicks
                 string edited = Saved(cs);
                 foreach (Keys k in new[] { Keys.Z, Keys.Z })
-                    Call(cs, typeof(ChildSprite), "ProcessCmdKey", Message.Create(cs.treeSpriteAdv.Handle, 0x100, IntPtr.Zero, IntPtr.Zero), Keys.Control | k);
+                    Call(cs, "ProcessCmdKey", Message.Create(cs.treeSpriteAdv.Handle, 0x100, IntPtr.Zero, IntPtr.Zero), Keys.Control | k);
                 Assert.Equal(start, Saved(cs));
                 foreach (Keys k in new[] { Keys.Y, Keys.Y })
-                    Call(cs, typeof(ChildSprite), "ProcessCmdKey", Message.Create(cs.treeSpriteAdv.Handle, 0x100, IntPtr.Zero, IntPtr.Zero), Keys.Control | k);
+                    Call(cs, "ProcessCmdKey", Message.Create(cs.treeSpriteAdv.Handle, 0x100, IntPtr.Zero, IntPtr.Zero), Keys.Control | k);
                 Assert.Equal(edited, Saved(cs));
                 Assert.Same(s.Frames.Items[0].m_TreeNodeAdv, cs.treeSpriteAdv.SelectedNode);
 
@@ -230,10 +220,10 @@ namespace GameWizard.Tests
                 GridItem item = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == "エクスポート");
                 cs.propertyGrid.SelectedGridItem = item;
                 item.PropertyDescriptor.SetValue(a, true);
-                Call(cs, typeof(ChildSprite), "propertyGrid_PropertyValueChanged", cs.propertyGrid, new PropertyValueChangedEventArgs(item, false));
+                Call(cs, "propertyGrid_PropertyValueChanged", cs.propertyGrid, new PropertyValueChangedEventArgs(item, false));
                 GridItem next = cs.propertyGrid.SelectedGridItem; // the row the grid selects after an edit, with no selection event under Mono
                 next.PropertyDescriptor.SetValue(a, "edited");
-                Call(cs, typeof(ChildSprite), "propertyGrid_PropertyValueChanged", cs.propertyGrid, new PropertyValueChangedEventArgs(next, null));
+                Call(cs, "propertyGrid_PropertyValueChanged", cs.propertyGrid, new PropertyValueChangedEventArgs(next, null));
 
                 DialogTests.Item(wnd.MainMenuStrip.Items, "Undo").PerformClick();
                 Assert.NotEqual("edited", next.PropertyDescriptor.GetValue(a));
