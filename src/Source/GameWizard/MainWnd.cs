@@ -112,7 +112,7 @@ namespace GameWizard
             // 
             // MainWnd
             // 
-            this.ClientSize = new System.Drawing.Size(1024, 768);
+            this.Bounds = Screen.PrimaryScreen.WorkingArea; // what Maximized gives where no window manager applies it
             this.Controls.Add(this.msMainWnd);
             this.IsMdiContainer = true;
             this.MainMenuStrip = this.msMainWnd;
