@@ -89,8 +89,8 @@ namespace GameWizard.UndoRedo
     public class UREntryProperty : UREntry
     {
         public PropertyInfo Property;
-        public object OldValue;
-        public object NewValue;
+        private object OldValue;
+        private object NewValue;
 
         public UREntryProperty(object obj, PropertyInfo pi, object oldValue)
         {
