@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using GameWizard.SpriteUI;
@@ -34,6 +35,14 @@ namespace GameWizard.Tests
         {
             ToolStripMenuItem file = (ToolStripMenuItem)wnd.MainMenuStrip.Items[0];
             return file.DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text == text);
+        }
+
+        /// <summary>Puts the pointer at a screen point, as a user's hand does before a click (the X server moves it in its own time).</summary>
+        public static void Pointer(Point screen)
+        {
+            Cursor.Position = screen;
+            for (int i = 0; i < 100 && Control.MousePosition != screen; i++)
+                System.Threading.Thread.Sleep(10);
         }
 
         /// <summary>File &gt; New: a new sprite editor window.</summary>

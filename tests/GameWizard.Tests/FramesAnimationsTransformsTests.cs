@@ -95,7 +95,7 @@ namespace GameWizard.Tests
         // a canvas context menu opened with the pointer at world point (x, y)
         ToolStripMenuItem WhereIsUsed(string opening, string item, float x, float y)
         {
-            Cursor.Position = cs.pictureBoxBackBuffer.PointToScreen(Screen(x, y));
+            Editor.Pointer(cs.pictureBoxBackBuffer.PointToScreen(Screen(x, y)));
             Call(opening, null, new CancelEventArgs());
             return Get<ToolStripMenuItem>(item);
         }
@@ -132,10 +132,10 @@ namespace GameWizard.Tests
             Select(frame); // the module strip's menu, beside the thumbs and over module 1's thumb
             ToolStripItem generate = Get<ToolStripItem>("generateAFrameFromThisModuleToolStripMenuItem");
             Control thumbs = s.Modules.ThumbsControl;
-            Cursor.Position = thumbs.PointToScreen(new Point(thumbs.Width - 1, thumbs.Height - 1));
+            Editor.Pointer(thumbs.PointToScreen(new Point(thumbs.Width - 1, thumbs.Height - 1)));
             Call("cmsModules_Opening", null, new CancelEventArgs());
             Assert.False(generate.Enabled);
-            Cursor.Position = thumbs.Controls[1].PointToScreen(new Point(5, 5));
+            Editor.Pointer(thumbs.Controls[1].PointToScreen(new Point(5, 5)));
             Call("cmsModules_Opening", null, new CancelEventArgs());
             generate.PerformClick();
             Assert.Equal(m1.Id, ((ModuleLinkUI)s.Frames.Items[3].Items[0]).ModuleID);
