@@ -182,14 +182,14 @@ namespace GameWizard.SpriteUI
             g.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.None;
             RectangleF clipRect = g.VisibleClipBounds;
             // Draw up
-            int offsetUp = (int)(clipRect.Top - Sprite.oy) / gs * gs;
-            for (float yu = offsetUp; yu <= clipRect.Height; yu += gs)
+            int offsetUp = (int)Math.Floor(clipRect.Top / gs) * gs;
+            for (float yu = offsetUp; yu <= clipRect.Bottom; yu += gs)
             {
                 GraphicUtils.DrawLine(g, pen, clipRect.Left, yu, clipRect.Right, yu, 1);
             }
             // Draw left
-            int offsetLeft = (int)(clipRect.Left - Sprite.ox) / gs * gs;
-            for (float xl = offsetLeft; xl <= clipRect.Width; xl += gs)
+            int offsetLeft = (int)Math.Floor(clipRect.Left / gs) * gs;
+            for (float xl = offsetLeft; xl <= clipRect.Right; xl += gs)
             {
                 GraphicUtils.DrawLine(g, pen, xl, clipRect.Top, xl, clipRect.Bottom, 1);
             }

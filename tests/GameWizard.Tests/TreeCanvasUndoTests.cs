@@ -146,6 +146,30 @@ namespace GameWizard.Tests
                 Field<ToolStripButton>(cs, "tsbViewAxes").PerformClick();
                 Field<ToolStripButton>(cs, "tsbShowAllModules").PerformClick();
                 Assert.Equal(new[] { !axes, !all }, new[] { cs.optionsParams.AxesVisible, cs.optionsParams.ShowAllModule });
+
+                Mouse(cv, "OnMouseDown", MouseButtons.Left, 400, 300); // the origin off to the upper left
+                Mouse(cv, "OnMouseMove", MouseButtons.Left, 410, 300);
+                Mouse(cv, "OnMouseMove", MouseButtons.Left, -400, -200);
+                Mouse(cv, "OnMouseUp", MouseButtons.Left, -400, -200);
+                Assert.Equal(new PointF(-760, -470), new PointF(cs.Sprite.ox, cs.Sprite.oy));
+                cs.optionsParams.EnabledBackground = cs.optionsParams.MajorGridVisible = false;
+                cs.optionsParams.MinorGridVisible = true;
+                cs.optionsParams.MinorGridStep = 8;
+                cs.optionsParams.MinorGridColor = Color.Lime;
+                cs.optionsParams.MinorDashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
+                using (Bitmap shot = new Bitmap(cv.Width, cv.Height))
+                {
+                    using (Graphics g = Graphics.FromImage(shot))
+                        Call(cv, "OnPaint", new PaintEventArgs(g, cv.ClientRectangle));
+                    Func<int, int, bool> grid = (x, y) => shot.GetPixel(x, y).ToArgb() == Color.Lime.ToArgb();
+                    // lines from edge to edge (less the end point, which GDI+ leaves out) within one step (8 at 250 % = 20 pixels) of each edge
+                    Func<int, bool> row = y => Enumerable.Range(0, shot.Width - 1).All(x => grid(x, y));
+                    Func<int, bool> column = x => Enumerable.Range(0, shot.Height - 1).All(y => grid(x, y));
+                    Assert.Contains(Enumerable.Range(0, 20), y => row(y));
+                    Assert.Contains(Enumerable.Range(shot.Height - 20, 20), y => row(y));
+                    Assert.Contains(Enumerable.Range(0, 20), x => column(x));
+                    Assert.Contains(Enumerable.Range(shot.Width - 20, 20), x => column(x));
+                }
             }
         }
 
