@@ -134,8 +134,11 @@ namespace GameWizard.Tests
 
                     Field<CheckBox>(dlg, "cbExportImages").Checked = false;
                     Field<ComboBox>(dlg, "cBoxModuleIndex").SelectedItem = "Int32";
-                    Field<ToolStripMenuItem>(dlg, "tsmiRecentPresets").DropDownItems.Cast<ToolStripItem>()
-                        .First(i => i.Text == preset).PerformClick();         // Presets > Recent Presets
+                    ToolStripMenuItem presets = Field<ToolStripMenuItem>(dlg, "presetsToolStripMenuItem"), recent = Field<ToolStripMenuItem>(dlg, "tsmiRecentPresets");
+                    presets.ShowDropDown();
+                    recent.ShowDropDown();
+                    recent.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == preset).PerformClick(); // Presets > Recent Presets
+                    Assert.False(presets.DropDown.Visible || recent.DropDown.Visible); // no menu left on screen
                     Assert.Equal(xDoc.OuterXml, ((XmlDocument)Call(dlg, "CreatePreset")).OuterXml);
 
                     cs.Sprite.Entity.SaveToFile(dlgBin, (XmlDocument)Call(dlg, "CreatePreset")); // Export, after its dialog

@@ -681,6 +681,7 @@ namespace GameWizard.SpriteUI.Export
 
         private void tsmiRecentPresets_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
+            presetsToolStripMenuItem.HideDropDown();
             ToolStripMenuItem mi = e.ClickedItem as ToolStripMenuItem;
             XmlDocument xDoc = new XmlDocument();
             xDoc.Load(mi.Text);
