@@ -274,7 +274,9 @@ namespace GameWizard.Tests
                 Editor.New(wnd);
                 bool shown = false;
                 Answer<FontGeneratorUI>(f => { shown = true; f.Close(); });
-                Item(wnd.MainMenuStrip.Items, "Generate &Font").PerformClick(); // hidden, as the designer has it
+                ToolStripMenuItem generate = Item(wnd.MainMenuStrip.Items, "Generate &Font");
+                Assert.True(generate.Available); // Tools > Generate Font is shown
+                generate.PerformClick();
                 Assert.True(shown);
             }
             Bitmap image;

@@ -1773,7 +1773,6 @@ namespace GameWizard.SpriteUI
 			this.getsmiGenerateFont.Name = "getsmiGenerateFont";
 			this.getsmiGenerateFont.Size = new System.Drawing.Size(226, 22);
 			this.getsmiGenerateFont.Text = "Generate &Font";
-			this.getsmiGenerateFont.Visible = false;
 			this.getsmiGenerateFont.Click += new System.EventHandler(this.getsmiGenerateFont_Click);
 			// 
 			// moduleOptimizerToolStripMenuItem
