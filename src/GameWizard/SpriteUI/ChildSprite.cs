@@ -1142,8 +1142,6 @@ namespace GameWizard.SpriteUI
 			this.tstbFPS.Text = "25";
 			this.tstbFPS.TextBoxTextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.tstbFPS.KeyDown += new System.Windows.Forms.KeyEventHandler(this.tstbFPS_KeyDown);
-			// under Mono the drop-down takes the KeyDown of Return: its KeyUp applies the typed rate
-			this.tstbFPS.KeyUp += new System.Windows.Forms.KeyEventHandler(this.tstbFPS_KeyDown);
 			// 
 			// tsbPlay
 			// 
