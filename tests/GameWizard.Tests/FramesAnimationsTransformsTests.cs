@@ -173,11 +173,11 @@ namespace GameWizard.Tests
             Assert.Equal(500, timer.Interval);
             ToolStripTextBox custom = Get<ToolStripTextBox>("tstbFPS");
             custom.Text = "4";
-            typeof(ToolStripControlHost).GetMethod("OnKeyDown", Any).Invoke(custom, new object[] { new KeyEventArgs(Keys.Return) });
+            typeof(ToolStripControlHost).GetMethod("OnKeyUp", Any).Invoke(custom, new object[] { new KeyEventArgs(Keys.Return) });
             Assert.Equal(250, timer.Interval);
             Assert.Equal("4 FPS", Get<ToolStripItem>("tsmiFPSCurrent").Text);
-            custom.Text = "5"; // the same Return's KeyUp applies nothing a second time
-            typeof(ToolStripControlHost).GetMethod("OnKeyUp", Any).Invoke(custom, new object[] { new KeyEventArgs(Keys.Return) });
+            custom.Text = "5"; // the KeyDown of a Return applies nothing more
+            typeof(ToolStripControlHost).GetMethod("OnKeyDown", Any).Invoke(custom, new object[] { new KeyEventArgs(Keys.Return) });
             Assert.Equal(250, timer.Interval);
 
             Select(anim);

@@ -1141,7 +1141,7 @@ namespace GameWizard.SpriteUI
 			this.tstbFPS.Size = new System.Drawing.Size(100, 21);
 			this.tstbFPS.Text = "25";
 			this.tstbFPS.TextBoxTextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-			this.tstbFPS.KeyDown += new System.Windows.Forms.KeyEventHandler(this.tstbFPS_KeyDown);
+			this.tstbFPS.KeyUp += new System.Windows.Forms.KeyEventHandler(this.tstbFPS_KeyDown);
 			// 
 			// tsbPlay
 			// 
