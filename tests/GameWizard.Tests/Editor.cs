@@ -26,6 +26,7 @@ namespace GameWizard.Tests
         public static MainWnd Start()
         {
             MainWnd wnd = new MainWnd();
+            wnd.StartPosition = FormStartPosition.Manual; // where MainWnd puts itself, the working area: Mono would cascade each new window further down the screen
             wnd.Show();
             Application.DoEvents();
             return wnd;

@@ -60,8 +60,8 @@ namespace GameWizard.Tests
             Application.DoEvents();
         }
 
-        // The confirmation box that the next handler shows gets this answer.
-        static void Answer(DialogResult r)
+        // The confirmation box that the next handler shows gets this answer, once it stands over the covered control if one is given.
+        static void Answer(DialogResult r, Control covered = null)
         {
             Timer t = new Timer { Interval = 50 };
             t.Tick += (s, e) =>
@@ -69,6 +69,12 @@ namespace GameWizard.Tests
                 Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
                 if (box == null)
                     return;
+                if (covered != null)
+                {
+                    box.Location = covered.PointToScreen(Point.Empty); // the control gets an expose as the box goes
+                    covered = null;
+                    return;
+                }
                 t.Stop();
                 box.DialogResult = r;
             };
@@ -112,8 +118,9 @@ namespace GameWizard.Tests
             Assert.Equal(new[] { 0, 2, 1 }, m_S.Entity.m_Modules.Items.Select(m => m.m_nImageId));
             Assert.Equal(1, m_S.SelectedImageIndex);
 
-            Answer(DialogResult.Yes);
+            Answer(DialogResult.Yes, m_S.SpriteImages.ThumbsControl.Controls[2]);
             Do("deleteImageToolStripMenuItem_Click");
+            Assert.False(m_Wnd.IsDisposed); // the paint of the thumb that went does not end the program
             Assert.Equal(new[] { files[0], files[1] }, m_S.Entity.m_SpriteImages.Items.Select(i => i.m_sImagePath));
             Assert.Equal(new[] { 0, 1 }, m_S.Entity.m_Modules.Items.Select(m => m.m_nImageId));
             Control[] thumbs = m_S.SpriteImages.ThumbsControl.Controls.Cast<Control>().ToArray();
@@ -180,6 +187,13 @@ namespace GameWizard.Tests
             Mouse("pictureBoxBackBuffer_MouseMove", MouseButtons.Left, 18, 16);
             Mouse("pictureBoxBackBuffer_MouseUp", MouseButtons.Left, 18, 16);
             Assert.Equal(R(5, 6, 13, 10), m.Region);
+
+            Select(m_S.GenerateFrame(0)); // the module strip: delete the last module from its thumb's menu
+            m_S.Modules.pbThumbs_Click(m_S.Modules.ThumbsControl.Controls[1], EventArgs.Empty);
+            Answer(DialogResult.Yes, m_S.Modules.ThumbsControl.Controls[1]);
+            Do("tsmiDeleteModule_Click");
+            Assert.Equal(new[] { m }, m_S.Modules.Items);
+            Assert.False(m_Wnd.IsDisposed);
         }
 
         [Fact] // J8

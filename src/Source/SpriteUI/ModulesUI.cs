@@ -125,7 +125,7 @@ namespace GameWizard.SpriteUI
                 {
                     selectedPictureBox = null;
                 }
-                ThumbsControl.Controls.Remove(thumbs[thumbs.Count - 1]);
+                thumbs[thumbs.Count - 1].Dispose(); // off the strip, and no paint already queued for it comes after
                 thumbs.RemoveAt(thumbs.Count - 1);
             }
             // synchronize with the module entity

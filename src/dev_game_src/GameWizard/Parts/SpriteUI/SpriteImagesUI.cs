@@ -122,7 +122,7 @@ namespace GameWizard.SpriteUI
         public override void RemoveItem(EntityUI ent)
         {
             if(ent.Index < this.thumbs.Count) {
-                this.ThumbsControl.Controls.Remove(this.thumbs[this.thumbs.Count - 1]);
+                this.thumbs[this.thumbs.Count - 1].Dispose(); // off the strip, and no paint already queued for it comes after
                 this.thumbs.RemoveAt(this.thumbs.Count - 1);
             }
             this.Entity.Items.Remove((ent as SpriteImageUI).Entity);
