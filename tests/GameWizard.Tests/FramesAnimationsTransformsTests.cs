@@ -216,6 +216,8 @@ namespace GameWizard.Tests
             Get<ToolStripMenuItem>("tsmiRotate").PerformClick();
             Drag(Screen(link.X + 10, link.Y), Screen(link.X, link.Y - 10)); // the angle from the link's origin to the pointer
             Assert.Equal(270f, link.Angle);
+            Drag(Screen(link.X + 10, link.Y), Screen(link.X, link.Y)); // the pointer onto the origin itself: angle 0, no crash
+            Assert.Equal(0f, link.Angle);
         }
 
         [Fact]

@@ -157,6 +157,9 @@ namespace GameWizard.Utils
             double dx = (double)(x1 - x2);
             double dy = (double)(y1 - y2);
             double rho = Math.Sqrt(dx * dx + dy * dy);
+            if (rho == 0) {
+                return 0;
+            }
             double angleDeg = (double)((decimal)Math.Acos(dx / rho) * 180 / PI);
             
             if (dy < 0) {
