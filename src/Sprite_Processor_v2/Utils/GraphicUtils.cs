@@ -164,9 +164,6 @@ namespace GameWizard.Utils
 
             g_ia.SetColorMatrix (g_colorMatrix);
 
-            dest.Width = (int)Math.Abs(source.Width);
-            dest.Height = (int)Math.Abs(source.Height);
-
             g.DrawImage(image, dest, source.X, source.Y, source.Width, source.Height, GraphicsUnit.Pixel, g_ia);
             ThreadingUtils.Unlock(image, "DrawRegion1");
             ThreadingUtils.Unlock(g_colorMatrix, "DrawRegion1");
