@@ -64,6 +64,7 @@ namespace GameWizard.SpriteModel {
                 XmlDeclaration xEntity1 = xDoc.CreateXmlDeclaration("1.0", null, null);
                 XmlComment gitVersion = xDoc.CreateComment("Saved by GameWizard v" + version.ToString());
                 xDoc.AppendChild(xEntity1);
+                xDoc.AppendChild(gitVersion);
             }
             XmlElement xEntity = xDoc.CreateElement("Sprite");
             base.SaveToXml(xDoc, xEntity, type);
@@ -104,21 +105,23 @@ namespace GameWizard.SpriteModel {
             }
             string workingDir = System.IO.Directory.GetCurrentDirectory();
             System.IO.Directory.SetCurrentDirectory(m_FileInfo.Directory.FullName);
-            XmlDocument xDoc = new XmlDocument();
-            xDoc.Load(m_FileInfo.FullName);
+            try {
+                XmlDocument xDoc = new XmlDocument();
+                xDoc.Load(m_FileInfo.FullName);
 
-            XmlNode Sprite = xDoc.SelectSingleNode("./Sprite");
-            LoadFromXML(this, Sprite, m_eSpriteType);
-            XmlNode xModules = xDoc.SelectSingleNode("./Sprite/Modules");
-            m_Modules = Modules.LoadFromXML(this, xModules, m_eSpriteType);
-            XmlNode xFrames = xDoc.SelectSingleNode("./Sprite/Frames");
-            m_Frames = Frames.LoadFromXML(this, xFrames, m_eSpriteType);
-            XmlNode xAnimations = xDoc.SelectSingleNode("./Sprite/Animations");
-            m_Animations = Animations.LoadFromXML(this, xAnimations, m_eSpriteType);
-            XmlNode Images = xDoc.SelectSingleNode("./Sprite/Images");
-            m_SpriteImages = SpriteImages.LoadFromXML(this, Images, m_eSpriteType);
-            
-            System.IO.Directory.SetCurrentDirectory(workingDir);
+                XmlNode Sprite = xDoc.SelectSingleNode("./Sprite");
+                LoadFromXML(this, Sprite, m_eSpriteType);
+                XmlNode xModules = xDoc.SelectSingleNode("./Sprite/Modules");
+                m_Modules = Modules.LoadFromXML(this, xModules, m_eSpriteType);
+                XmlNode xFrames = xDoc.SelectSingleNode("./Sprite/Frames");
+                m_Frames = Frames.LoadFromXML(this, xFrames, m_eSpriteType);
+                XmlNode xAnimations = xDoc.SelectSingleNode("./Sprite/Animations");
+                m_Animations = Animations.LoadFromXML(this, xAnimations, m_eSpriteType);
+                XmlNode Images = xDoc.SelectSingleNode("./Sprite/Images");
+                m_SpriteImages = SpriteImages.LoadFromXML(this, Images, m_eSpriteType);
+            } finally {
+                System.IO.Directory.SetCurrentDirectory(workingDir);
+            }
             return true;
 
         }

@@ -25,7 +25,7 @@ namespace GameWizard.SpriteModel
         {
             for (int i = 0; i < Items.Count; i++)
             {
-                xDoc.CreateComment("index = " + i + ", keyframes = " + Items[i].Count);
+                xNode.AppendChild(xDoc.CreateComment("index = " + i + ", keyframes = " + Items[i].Count));
                 Items[i].SaveToXml(xDoc, xNode, type);
             }
         }
