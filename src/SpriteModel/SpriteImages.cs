@@ -102,19 +102,20 @@ namespace GameWizard.SpriteModel
                 // save image size and data
                 if (bIncludeImages)
                 {
-                    FileStream fStream = new FileStream(Items[i].m_sImagePath, FileMode.OpenOrCreate);
-                    byte[] tmp = new byte[fStream.Length];
-                    int read = 0;
-                    while (read < tmp.Length)
+                    using (FileStream fStream = new FileStream(Items[i].m_sImagePath, FileMode.OpenOrCreate))
                     {
-                        int n = fStream.Read(tmp, read, tmp.Length - read);
-                        if (n <= 0)
-                            break;
-                        read += n;
+                        byte[] tmp = new byte[fStream.Length];
+                        int read = 0;
+                        while (read < tmp.Length)
+                        {
+                            int n = fStream.Read(tmp, read, tmp.Length - read);
+                            if (n <= 0)
+                                break;
+                            read += n;
+                        }
+                        file.Write((Int32)fStream.Length);
+                        file.Write(tmp, 0, (int)fStream.Length);
                     }
-                    file.Write((Int32)fStream.Length);
-                    file.Write(tmp, 0, (int)fStream.Length);
-                    fStream.Close();
                 }
 
                 if (bIncludeName) 

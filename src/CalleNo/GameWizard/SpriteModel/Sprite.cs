@@ -127,9 +127,9 @@ namespace GameWizard.SpriteModel {
         }
 
         public void SaveToFile(string outputFileName, XmlDocument xDoc) {
-            BinaryWriter file = new BinaryWriter(new FileStream(outputFileName, FileMode.Create));
-            ExportToBinary(file, xDoc.SelectSingleNode("./Preset"), this);
-            file.Close();
+            using (BinaryWriter file = new BinaryWriter(new FileStream(outputFileName, FileMode.Create))) {
+                ExportToBinary(file, xDoc.SelectSingleNode("./Preset"), this);
+            }
         }
 
         public override void ExportToBinary(BinaryWriter bw, XmlNode xNodePreset, Sprite sprite) {
