@@ -193,6 +193,8 @@ namespace GameWizard.SpriteUI
 				if(tmpRect.Right > max_x)
 					max_x = tmpRect.Right;
 			}
+			if(min_x == int.MaxValue)
+				return 0;
 			return (uint)(max_x - min_x);
 		}
 
@@ -215,6 +217,8 @@ namespace GameWizard.SpriteUI
 				if(tmpRect.Bottom > max_y)
 					max_y = tmpRect.Bottom;
 			}
+			if(min_y == int.MaxValue)
+				return 0;
 			return (uint)(max_y - min_y);
 		}
 
