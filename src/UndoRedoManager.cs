@@ -114,6 +114,7 @@ namespace GameWizard.UndoRedo
 		{
 			redoList.Clear();
 			undoList.Clear();
+			OnStateChange();
 		}
 
 		public void BeginAction(string name)
