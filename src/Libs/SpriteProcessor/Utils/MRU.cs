@@ -77,6 +77,7 @@ namespace GameWizard.SpriteUI
                     key.SetValue(mruKeyName + i, "");
                 }
             }
+            key.Close();
         }
 
         // Loads MRU settings from the registry.
@@ -97,6 +98,7 @@ namespace GameWizard.SpriteUI
                     if (!val.Equals(""))
                         AddFile(val, false);
             }
+            key.Close();
         }
     }
 }
