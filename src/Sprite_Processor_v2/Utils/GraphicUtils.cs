@@ -25,6 +25,7 @@ namespace GameWizard.Utils
         {
             ThreadingUtils.Lock(g_colorStack, "Reset");
             g_colorStack.Clear();
+            g_lastColor = -1;
             ThreadingUtils.Unlock(g_colorStack, "Reset");
         }
 
