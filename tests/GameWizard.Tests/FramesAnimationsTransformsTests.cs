@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using GameWizard.SpriteModel;
@@ -149,6 +150,15 @@ namespace GameWizard.Tests
             Assert.Equal(2, used.DropDownItems.Count); // frame 0 and frame 1 use module 0
             used.DropDownItems[1].PerformClick();
             Assert.Same(s.Frames.Items[1].Items[0], s.selectedItem);
+
+            EntityUI third = s.Frames.Items[2], last = s.Frames.Items[3];
+            s.Frames.pbThumbs_Click(s.Frames.ThumbsControl.Controls[3], EventArgs.Empty); // the frame strip: the last frame's thumb, then the first frame deleted
+            s.RemoveItem(frame);
+            Control[] boxes = s.Frames.ThumbsControl.Controls.Cast<Control>().ToArray();
+            Assert.True(boxes.Length == 3 && boxes[2].Left < 3 * boxes[2].Width, "no gap in the thumb strip");
+            Assert.Same(last, s.Frames.GetFrameBySelectedThumb());
+            s.RemoveItem(last); // the selected frame deleted: the one before it is selected
+            Assert.Same(third, s.Frames.GetFrameBySelectedThumb());
         }
 
         [Fact] // J11

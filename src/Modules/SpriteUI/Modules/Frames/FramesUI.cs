@@ -58,15 +58,21 @@ namespace GameWizard.SpriteUI
             {
                 SpriteUI.urManager.ImplicitUndo = false;
             }
-            AddThumb();
+            AddThumb(frm.Index);
         }
         
         public override void RemoveItem(EntityUI ent)
         {
             if (ent.Index < thumbs.Count)
             {
-                ThumbsControl.Controls.Remove(thumbs[ent.Index]);
-                thumbs.RemoveAt(ent.Index);
+                // the last box goes and the frames after ent move down one box: the selection stays on its frame, or goes to the one that takes its box
+                int selected = thumbs.IndexOf(selectedPictureBox);
+                if (selected > ent.Index || selected == thumbs.Count - 1)
+                {
+                    selectedPictureBox = selected > 0 ? thumbs[selected - 1] : null;
+                }
+                thumbs[thumbs.Count - 1].Dispose(); // off the strip, and no paint already queued for it comes after
+                thumbs.RemoveAt(thumbs.Count - 1);
             }
             Entity.Items.Remove((ent as FrameUI).Entity);
             base.RemoveItem(ent);
@@ -114,12 +120,12 @@ namespace GameWizard.SpriteUI
             return (Items[thumbs.IndexOf(selectedPictureBox)] as FrameUI);
         }
 
-        private void AddThumb()
+        private void AddThumb(int index)
         {
             int size = GetThumbSize();
             int step = size;
             PictureBox pb = new PictureBox();
-            pb.Location = new Point((step + 3) * ThumbsControl.Controls.Count + 3, 3);
+            pb.Location = new Point((step + 3) * ThumbsControl.Controls.Count + 3 + ThumbsControl.AutoScrollPosition.X, 3);
             pb.Height = step;
             pb.Width = step;
             pb.BackColor = Color.White;
@@ -130,7 +136,7 @@ namespace GameWizard.SpriteUI
             ThumbsControl.Controls.Add(pb);
             if (!SpriteUI.loading)
             {
-                selectedPictureBox = pb;
+                selectedPictureBox = thumbs[index];
                 ThumbsControl.Refresh();
             }
         }
@@ -181,8 +187,8 @@ namespace GameWizard.SpriteUI
                 GraphicUtils.DrawRegion(g, Items[index].Thumb, 0, 0);
                 if (selectedPictureBox == pb)
                 {
-                    SolidBrush brush = new SolidBrush(Color.FromArgb(64, 0, 0, 255));
-                    GraphicUtils.FillRectangle(g, brush, new Rectangle(0, 0, pb.Width - 1, pb.Height - 1));
+                    using (SolidBrush brush = new SolidBrush(Color.FromArgb(64, 0, 0, 255)))
+                        GraphicUtils.FillRectangle(g, brush, new Rectangle(0, 0, pb.Width - 1, pb.Height - 1));
                 }
             }
             catch(Exception ex)
