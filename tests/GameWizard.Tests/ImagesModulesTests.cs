@@ -194,6 +194,12 @@ namespace GameWizard.Tests
             Do("tsmiDeleteModule_Click");
             Assert.Equal(new[] { m }, m_S.Modules.Items);
             Assert.False(m_Wnd.IsDisposed);
+
+            ModuleUI last = m_S.GenerateModule(R(20, 20, 5, 5), 0); // its thumb is the selected one
+            Select(m);
+            Answer(DialogResult.Yes);
+            Do("tsbDelete_Click"); // the module before it goes, from the tree
+            Assert.Same(last, m_S.Modules.GetModuleBySelectedThumb());
         }
 
         [Fact] // J8

@@ -56,7 +56,7 @@ namespace GameWizard.SpriteUI
         {
             SpriteUI.InsertItem(this, mod, pos);
             mod.IsThumbDirty = true;
-            AddThumb();
+            AddThumb(mod.Index);
         }
         
         /// <summary>
@@ -121,9 +121,11 @@ namespace GameWizard.SpriteUI
             }
             if (ent.Index < thumbs.Count)
             {
-                if (selectedPictureBox == thumbs[ent.Index])
+                // the last box goes and the modules after ent move down one box: the selection stays on its module, or goes to the one that takes its box
+                int selected = thumbs.IndexOf(selectedPictureBox);
+                if (selected > ent.Index || selected == thumbs.Count - 1)
                 {
-                    selectedPictureBox = null;
+                    selectedPictureBox = selected > 0 ? thumbs[selected - 1] : null;
                 }
                 thumbs[thumbs.Count - 1].Dispose(); // off the strip, and no paint already queued for it comes after
                 thumbs.RemoveAt(thumbs.Count - 1);
@@ -347,12 +349,12 @@ namespace GameWizard.SpriteUI
         {
             return Items[thumbs.IndexOf(selectedPictureBox)] as ModuleUI; 
         }
-        private void AddThumb()
+        private void AddThumb(int index)
         {
             int size = GetThumbSize();
             int w = size;
             PictureBox pb = new PictureBox();
-            pb.Location = new Point((w + 3) * ThumbsControl.Controls.Count + 3, 3);
+            pb.Location = new Point((w + 3) * ThumbsControl.Controls.Count + 3 + ThumbsControl.AutoScrollPosition.X, 3);
 
             pb.Height = size;
             pb.Width = size;
@@ -364,7 +366,7 @@ namespace GameWizard.SpriteUI
             ThumbsControl.Controls.Add(pb);
             if (!SpriteUI.loading)
             {
-                selectedPictureBox = pb;
+                selectedPictureBox = thumbs[index];
                 ThumbsControl.Refresh();
             }
         }
@@ -411,8 +413,8 @@ namespace GameWizard.SpriteUI
             GraphicUtils.DrawRegion(g, Items[index].Thumb, 0, 0);
             if (selectedPictureBox == pb)
             {
-                SolidBrush br = new SolidBrush(Color.FromArgb(64, 0, 0, 255));
-                GraphicUtils.FillRectangle(g, br, (RectangleF)new Rectangle(0, 0, pb.Width - 1, pb.Height - 1));
+                using (SolidBrush br = new SolidBrush(Color.FromArgb(64, 0, 0, 255)))
+                    GraphicUtils.FillRectangle(g, br, (RectangleF)new Rectangle(0, 0, pb.Width - 1, pb.Height - 1));
             }            
         }
         #endregion // ThumbImage
