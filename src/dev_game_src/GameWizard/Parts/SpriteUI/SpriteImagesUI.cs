@@ -89,7 +89,7 @@ namespace GameWizard.SpriteUI
         {
             this.SpriteUI.InsertItem(this, newImage, pos);
             newImage.IsThumbDirty = true;
-            this.AddThumb();
+            this.AddThumb(newImage.Index);
         }
 
         public bool MoveImage(int dir, int imageId)
@@ -167,12 +167,12 @@ namespace GameWizard.SpriteUI
             this.ResizeThumbs(0, 0);
         }
 
-        private void AddThumb()
+        private void AddThumb(int index)
         {
             int iheight = this.GetThumbSize();
             int w = iheight;
             PictureBox thumb = new PictureBox();
-            thumb.Location = new Point((w + 3) * this.ThumbsControl.Controls.Count + 3, 3);
+            thumb.Location = new Point((w + 3) * this.ThumbsControl.Controls.Count + 3 + this.ThumbsControl.AutoScrollPosition.X, 3);
             thumb.Height = w;
             thumb.Width = w;
             thumb.BackColor = Color.White;
@@ -181,7 +181,7 @@ namespace GameWizard.SpriteUI
             thumb.Click += new EventHandler(this.SpriteUI.csParent.SelectedImageChanged);
 
             this.thumbs.Add(thumb);
-            this.selectedImage = this.Count - 1;
+            this.selectedImage = index;
             this.ThumbsControl.Controls.Add(thumb);
             if(!this.SpriteUI.loading)
                 this.ThumbsControl.Refresh();
@@ -227,8 +227,8 @@ namespace GameWizard.SpriteUI
             int imgIndex = this.thumbs.IndexOf(pb);
             GraphicUtils.DrawRegion(g, this.Items[imgIndex].Thumb, 0, 0);
             if(this.selectedImage == imgIndex) {
-                SolidBrush brush = new SolidBrush(Color.FromArgb(64, 0, 0, 255));
-                GraphicUtils.FillRectangle(g, brush, new RectangleF(0, 0, pb.Width - 1, pb.Height - 1));
+                using(SolidBrush brush = new SolidBrush(Color.FromArgb(64, 0, 0, 255)))
+                    GraphicUtils.FillRectangle(g, brush, new RectangleF(0, 0, pb.Width - 1, pb.Height - 1));
             }
         }
     }
