@@ -105,10 +105,11 @@ namespace GameWizard.Tests
                 using (MainWnd wnd = Editor.Start())
                 {
                     ChildSprite cs = Editor.New(wnd);
-                    int step = saved.MajorGridStep + 8;
-                    Answer<OptionsForm>(f => { f.option.MajorGridStep = step; f.option.AxesVisible = false; f.AcceptButton.PerformClick(); });
+                    int step = saved.MajorGridStep + 8, icon = cs.Sprite.Icon.Width + 8;
+                    Answer<OptionsForm>(f => { f.option.MajorGridStep = step; f.option.AxesVisible = false; f.option.IconSize = icon; f.AcceptButton.PerformClick(); });
                     Item(wnd.MainMenuStrip.Items, "&Option").PerformClick();
                     Assert.Equal(step, cs.optionsParams.MajorGridStep);
+                    Assert.Equal(icon, cs.Sprite.Icon.Width); // the tree's icons are made again at the new size
                     Assert.False(Editor.Field<ToolStripButton>(cs, "tsbViewAxes").Checked);
                     Assert.Equal(step, new OptionPatameters().MajorGridStep); // what the next start reads
 

@@ -100,8 +100,10 @@ namespace GameWizard.SpriteUI
         {
             get
             {
-                if (m_Icon == null)
+                if (m_Icon == null || m_Icon.Width != IconSize)
                 {
+                    if (m_IconGraphics != null)
+                        m_IconGraphics.Dispose();
                     m_Icon = new Bitmap(IconSize, IconSize);
                     m_IconGraphics = System.Drawing.Graphics.FromImage(m_Icon);
                     m_IconGraphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.High;
@@ -118,10 +120,12 @@ namespace GameWizard.SpriteUI
             {
                 if (value.Size.Width != m_nIconSize || value.Size.Height != m_nIconSize)
                 {
-                    if (m_Icon == null)
+                    if (m_Icon == null || m_Icon.Width != m_nIconSize)
                     {
                         m_Icon = new Bitmap(IconSize, IconSize);
                     }
+                    if (m_IconGraphics != null)
+                        m_IconGraphics.Dispose();
                     m_IconGraphics = System.Drawing.Graphics.FromImage(m_Icon);
                     m_IconGraphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.High;
                     Rectangle dstRect = new Rectangle(0, 0, m_nIconSize, m_nIconSize);
@@ -143,6 +147,11 @@ namespace GameWizard.SpriteUI
             {
                 if (thumbImage == null || thumbImage.Width != Parent.GetThumbSize())
                 {
+                    if (thumbImage != null)
+                    {
+                        m_ThumbGraphics.Dispose();
+                        thumbImage.Dispose();
+                    }
                     thumbImage = new Bitmap(Parent.GetThumbSize(), Parent.GetThumbSize());
                     m_ThumbGraphics = System.Drawing.Graphics.FromImage(thumbImage);
                     m_ThumbGraphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
