@@ -203,6 +203,12 @@ namespace GameWizard.Tests
             Click("tsbPlay");
             Call("timer_Tick", null, EventArgs.Empty);
             Assert.Equal(1, current.GetValue(anim));
+
+            int changes = 0;
+            anim.ParametersChanged += sender => changes++;
+            s.RemoveItem(anim.Items[1]); // told, and still told of the next change
+            ((FrameLinkUI)anim.Items[0]).X = 1;
+            Assert.Equal(2, changes);
         }
 
         [Fact] // J13

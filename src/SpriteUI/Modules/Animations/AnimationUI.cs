@@ -64,7 +64,7 @@ namespace GameWizard.SpriteUI
             base.RemoveItem(ent);
             IsIconDirty = true;
             (ent as FrameLinkUI).PositionChanged -= FrameLinkUIParameterValueChanged;
-            ParametersChanged = null;
+            OnParameterValueChange();
             if (currentFrame >= Count)
             {
                 currentFrame = 0;
