@@ -994,14 +994,14 @@ namespace GameWizard.SpriteUI
                 m.Scale(1 / xScale, 1 / yScale);
             }
 
-            if ((transform & eTransforms.Translate) != 0)
-            {
-                m.Translate(-this.X, -this.Y);
-            }
-
             if ((transform & eTransforms.Rotate) != 0)
             {
                 m.Rotate(-this.Angle);
+            }
+
+            if ((transform & eTransforms.Translate) != 0)
+            {
+                m.Translate(-this.X, -this.Y);
             }
 
             base.RevertTransforms(ref m, transform);

@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using GameWizard.SpriteModel;
 using GameWizard.SpriteUI;
+using GameWizard.Utils;
 using Xunit;
 
 namespace GameWizard.Tests
@@ -280,6 +281,13 @@ namespace GameWizard.Tests
             anim.TransformRotate(-90);
             Assert.Equal(new object[] { 2, -7, 270f }, new object[] { ml.X, ml.Y, ml.Angle });
             Assert.Equal(new object[] { 2, -7, 270f }, new object[] { fl.X, fl.Y, fl.Angle });
+            foreach (EntityUI link in new EntityUI[] { ml, fl }) // what a link's transforms do to a matrix, its revert undoes
+            {
+                Matrix2D m = new Matrix2D();
+                link.ApplyTransforms(ref m, eTransforms.Translate | eTransforms.Rotate);
+                link.RevertTransforms(ref m, eTransforms.Translate | eTransforms.Rotate);
+                Assert.Equal(new double[] { 1, 0, 0, 1, 0, 0 }, m.Elements.Select(e => Math.Round(e, 6)));
+            }
             anim.TransformRotate(90);
             anim.TransformFlip(false, true);
             Assert.Equal(new object[] { 7, -2, 0f }, new object[] { fl.X, fl.Y, fl.Angle });
