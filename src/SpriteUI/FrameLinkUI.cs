@@ -428,7 +428,10 @@ namespace GameWizard.SpriteUI
 
             this.PositionChanged = null;
 
-            this.m_FrameUI.ParametersChanged -= new ParameterValueChanged(this.FrameUIParameterValueChanged);
+            if (this.m_FrameUI != null)
+            {
+                this.m_FrameUI.ParametersChanged -= new ParameterValueChanged(this.FrameUIParameterValueChanged);
+            }
         }
 
         /// <summary>

@@ -285,14 +285,14 @@ namespace GameWizard.SpriteUI
 
         public override string ToString()
         {
-            return "{id=" + this.entity.m_nId + ", x=" + this.X + ", y=" + this.Y + ", w=" + this.Width + ", h=" + this.Height + ", angle=" + this.Angle + ", color=" + this.Entity.m_nColor.ToString("X") + ", module=" + this.m_ModuleUI.ToString() + "}";
+            return "{id=" + this.entity.m_nId + ", x=" + this.X + ", y=" + this.Y + ", w=" + this.Width + ", h=" + this.Height + ", angle=" + this.Angle + ", color=" + this.Entity.m_nColor.ToString("X") + ", module=" + this.m_ModuleUI + "}";
         }
 
         public override void RemoveItem(EntityUI ent)
         {
             base.RemoveItem(ent);
             PositionChanged = null;
-            if (ModuleID < 0)
+            if (ModuleID < 0 || m_ModuleUI == null)
                 return;
             m_ModuleUI.RegionChanged -= ModuleUIParameterValueChanged;
         }
