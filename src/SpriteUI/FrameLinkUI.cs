@@ -428,7 +428,10 @@ namespace GameWizard.SpriteUI
 
             this.PositionChanged = null;
 
-            this.m_FrameUI.ParametersChanged -= new ParameterValueChanged(this.FrameUIParameterValueChanged);
+            if (this.m_FrameUI != null)
+            {
+                this.m_FrameUI.ParametersChanged -= new ParameterValueChanged(this.FrameUIParameterValueChanged);
+            }
         }
 
         /// <summary>
@@ -994,14 +997,14 @@ namespace GameWizard.SpriteUI
                 m.Scale(1 / xScale, 1 / yScale);
             }
 
-            if ((transform & eTransforms.Translate) != 0)
-            {
-                m.Translate(-this.X, -this.Y);
-            }
-
             if ((transform & eTransforms.Rotate) != 0)
             {
                 m.Rotate(-this.Angle);
+            }
+
+            if ((transform & eTransforms.Translate) != 0)
+            {
+                m.Translate(-this.X, -this.Y);
             }
 
             base.RevertTransforms(ref m, transform);

@@ -3,10 +3,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using GameWizard.SpriteModel;
 using GameWizard.SpriteUI;
+using GameWizard.Utils;
 using Xunit;
 
 namespace GameWizard.Tests
@@ -149,6 +151,15 @@ namespace GameWizard.Tests
             Assert.Equal(2, used.DropDownItems.Count); // frame 0 and frame 1 use module 0
             used.DropDownItems[1].PerformClick();
             Assert.Same(s.Frames.Items[1].Items[0], s.selectedItem);
+
+            EntityUI third = s.Frames.Items[2], last = s.Frames.Items[3];
+            s.Frames.pbThumbs_Click(s.Frames.ThumbsControl.Controls[3], EventArgs.Empty); // the frame strip: the last frame's thumb, then the first frame deleted
+            s.RemoveItem(frame);
+            Control[] boxes = s.Frames.ThumbsControl.Controls.Cast<Control>().ToArray();
+            Assert.True(boxes.Length == 3 && boxes[2].Left < 3 * boxes[2].Width, "no gap in the thumb strip");
+            Assert.Same(last, s.Frames.GetFrameBySelectedThumb());
+            s.RemoveItem(last); // the selected frame deleted: the one before it is selected
+            Assert.Same(third, s.Frames.GetFrameBySelectedThumb());
         }
 
         [Fact] // J11
@@ -193,6 +204,12 @@ namespace GameWizard.Tests
             Click("tsbPlay");
             Call("timer_Tick", null, EventArgs.Empty);
             Assert.Equal(1, current.GetValue(anim));
+
+            int changes = 0;
+            anim.ParametersChanged += sender => changes++;
+            s.RemoveItem(anim.Items[1]); // told, and still told of the next change
+            ((FrameLinkUI)anim.Items[0]).X = 1;
+            Assert.Equal(2, changes);
         }
 
         [Fact] // J13
@@ -266,6 +283,13 @@ namespace GameWizard.Tests
             anim.TransformRotate(-90);
             Assert.Equal(new object[] { 2, -7, 270f }, new object[] { ml.X, ml.Y, ml.Angle });
             Assert.Equal(new object[] { 2, -7, 270f }, new object[] { fl.X, fl.Y, fl.Angle });
+            foreach (EntityUI link in new EntityUI[] { ml, fl }) // what a link's transforms do to a matrix, its revert undoes
+            {
+                Matrix2D m = new Matrix2D();
+                link.ApplyTransforms(ref m, eTransforms.Translate | eTransforms.Rotate);
+                link.RevertTransforms(ref m, eTransforms.Translate | eTransforms.Rotate);
+                Assert.Equal(new double[] { 1, 0, 0, 1, 0, 0 }, m.Elements.Select(e => Math.Round(e, 6)));
+            }
             anim.TransformRotate(90);
             anim.TransformFlip(false, true);
             Assert.Equal(new object[] { 7, -2, 0f }, new object[] { fl.X, fl.Y, fl.Angle });
