@@ -211,6 +211,33 @@ namespace GameWizard.Tests
         }
 
         [Fact] // J20
+        public void OptimizerKeepsTheSpacingAtTheEdgeAndPacksTight()
+        {
+            Modules modules = new Modules(), tight = new Modules();
+            modules.Items.Add(NewModule(0, 0, 18, 10));
+            modules.Items.Add(NewModule(20, 0, 1, 22));
+            modules.Items.Add(NewModule(30, 0, 15, 21));
+            tight.Items.Add(NewModule(0, 0, 14, 2));
+            tight.Items.Add(NewModule(20, 0, 2, 17));
+            tight.Items.Add(NewModule(30, 0, 9, 10));
+            Modules sol;
+            using (Bitmap src = Noise(64, 64))
+            {
+                using (Bitmap packed = ModuleOptimizerUI.Pack(src, modules, 0, 256, 256, 3, out sol))
+                    for (int k = 0; k < modules.Count; k++)
+                        for (int j = 0; j < k; j++)
+                        {
+                            Rectangle other = sol.Items[j].m_Region;
+                            other.Inflate(3, 3); // the spacing, also right of and below a module at x or y 0
+                            Assert.False(sol.Items[k].m_Region.IntersectsWith(other));
+                        }
+                // the image's size follows each module to where it moved up or left, not where it was first put
+                using (Bitmap packed = ModuleOptimizerUI.Pack(src, tight, 0, 256, 256, 0, out sol))
+                    Assert.Equal(new Size(14, 19), packed.Size);
+            }
+        }
+
+        [Fact] // J20
         public void OptimizerRefusesModulesThatDoNotFit()
         {
             Modules modules = new Modules();

@@ -173,11 +173,11 @@ namespace GameWizard.SpriteUI.Optimizer
             }
             if (x == 0) {
                 rect.X = 0;
-                rect.Width -= m_iSpacing;
+                rect.Width = width + m_iSpacing;
             }
             if (y == 0) {
                 rect.Y = 0;
-                rect.Height -= m_iSpacing;
+                rect.Height = height + m_iSpacing;
             }
             if (rect.Left < 0) {
                 return false;
@@ -334,8 +334,8 @@ namespace GameWizard.SpriteUI.Optimizer
             totalHeight = totalHeight - modules_rect[pos].Height;
             maxWidthList.Remove(modules_rect[pos].Width);
             maxHeightList.Remove(modules_rect[pos].Height);
-            int newWidth = Math.Max(imageSize.Width, bestSolution.X + modules_rect[pos].Width);
-            int newHeight = Math.Max(imageSize.Height, bestSolution.Y + modules_rect[pos].Height);
+            int newWidth = Math.Max(imageSize.Width, modules_rect[pos].X + modules_rect[pos].Width);
+            int newHeight = Math.Max(imageSize.Height, modules_rect[pos].Y + modules_rect[pos].Height);
             imageSize.Width = newWidth;
             imageSize.Height = newHeight;
             AddNewRectangle(modules_rect[pos]);
