@@ -106,11 +106,15 @@ namespace GameWizard.Tests
                 {
                     ChildSprite cs = Editor.New(wnd);
                     int step = saved.MajorGridStep + 8;
-                    Answer<OptionsForm>(f => { f.option.MajorGridStep = step; f.option.AxesVisible = false; f.AcceptButton.PerformClick(); });
+                    string texture = Path.Combine(m_sDir, "t.png");
+                    using (Bitmap bmp = Noise(4, 4))
+                        bmp.Save(texture, ImageFormat.Png);
+                    Answer<OptionsForm>(f => { f.option.MajorGridStep = step; f.option.AxesVisible = false; f.option.TexturePath = texture; f.AcceptButton.PerformClick(); });
                     Item(wnd.MainMenuStrip.Items, "&Option").PerformClick();
                     Assert.Equal(step, cs.optionsParams.MajorGridStep);
                     Assert.False(Editor.Field<ToolStripButton>(cs, "tsbViewAxes").Checked);
                     Assert.Equal(step, new OptionPatameters().MajorGridStep); // what the next start reads
+                    Assert.NotNull(new OptionPatameters().textureBrush); // its texture, ready for a switch to the texture brush
 
                     Answer<OptionsForm>(f => { f.option.MajorGridStep = 1; f.CancelButton.PerformClick(); });
                     Item(wnd.MainMenuStrip.Items, "&Option").PerformClick();

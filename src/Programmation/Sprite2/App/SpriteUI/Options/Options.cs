@@ -352,7 +352,7 @@ namespace GameWizard.SpriteUI.Options
             CreateHatchBrush();
             CreateLinearGradientBrush();
             CreateSolidBrush();
-            if ((textureBrush != null) && (textureBrush.Image.Tag != null))
+            if ((textureBrush == null) || (textureBrush.Image.Tag != null))
             {
                 CreateTextureBrush(true);
             }
@@ -462,6 +462,7 @@ namespace GameWizard.SpriteUI.Options
             this.bShowAllModules = bool.Parse(key.GetValue("ShowAllModules", bShowAllModules).ToString());
             this.bShowAllModulesLink = bool.Parse(key.GetValue("ShowAllModulesLink", bShowAllModulesLink).ToString());
             this.bShowAllFramesLink = bool.Parse(key.GetValue("ShowAllFramesLink", bShowAllFramesLink).ToString());
+            key.Close();
         }
 
         public void SaveOption()
@@ -519,6 +520,7 @@ namespace GameWizard.SpriteUI.Options
             key.SetValue("ShowAllModules", this.bShowAllModules);
             key.SetValue("ShowAllModulesLink", this.bShowAllModulesLink);
             key.SetValue("ShowAllFramesLink", this.bShowAllFramesLink);
+            key.Close();
         }
 
         public OptionPatameters Clone()
