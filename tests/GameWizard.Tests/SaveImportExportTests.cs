@@ -140,6 +140,17 @@ namespace GameWizard.Tests
                     recent.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == preset).PerformClick(); // Presets > Recent Presets
                     Assert.False(presets.DropDown.Visible || recent.DropDown.Visible); // no menu left on screen
                     Assert.Equal(xDoc.OuterXml, ((XmlDocument)Call(dlg, "CreatePreset")).OuterXml);
+                    string gone = Path.Combine(m_sDir, "gone.xPreset"); // a recent preset moved away: said, and the dialog stays
+                    Field<MRU>(dlg, "mru").AddFile(gone, true);
+                    Timer ok = new Timer { Interval = 50 };
+                    ok.Tick += delegate
+                    {
+                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == "MessageBoxForm");
+                        if (box != null) { ok.Dispose(); box.Close(); }
+                    };
+                    ok.Start();
+                    recent.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == gone).PerformClick();
+                    Assert.Equal(xDoc.OuterXml, ((XmlDocument)Call(dlg, "CreatePreset")).OuterXml);
 
                     cs.Sprite.Entity.SaveToFile(dlgBin, (XmlDocument)Call(dlg, "CreatePreset")); // Export, after its dialog
                 }

@@ -683,6 +683,11 @@ namespace GameWizard.SpriteUI.Export
         {
             presetsToolStripMenuItem.HideDropDown();
             ToolStripMenuItem mi = e.ClickedItem as ToolStripMenuItem;
+            if (!System.IO.File.Exists(mi.Text))
+            {
+                MessageBox.Show(this, "The preset can't be found!", "Error", MessageBoxButtons.OK);
+                return;
+            }
             XmlDocument xDoc = new XmlDocument();
             xDoc.Load(mi.Text);
             LoadPreset(xDoc);
