@@ -84,8 +84,8 @@ namespace GameWizard.FontGenerator
             {
                 Bitmap image;
                 Sprite sprite = Generate(font, tbChars.Text, pngPath, out image);
-                image.Save(pngPath, ImageFormat.Png);
-                image.Dispose();
+                using (image)
+                    image.Save(pngPath, ImageFormat.Png);
                 sprite.SaveToXml(sfdSprite.FileName);
                 MessageBox.Show(this, sprite.m_Modules.Count + " glyphs written to " + sfdSprite.FileName + " and " + pngPath, Text, MessageBoxButtons.OK);
             }
@@ -149,6 +149,7 @@ namespace GameWizard.FontGenerator
                     g.DrawString(module.m_sName, font, Brushes.White, module.m_Region.X, module.m_Region.Y, format);
                 }
             }
+            format.Dispose();
             return sprite;
         }
     }

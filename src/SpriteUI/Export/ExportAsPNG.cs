@@ -101,8 +101,8 @@ namespace GameWizard.SpriteUI.Export
                 {
                     name = name.Replace(c, '_');
                 }
-                bmp.Save(Path.Combine(folder, name + ".png"), ImageFormat.Png);
-                bmp.Dispose();
+                using (bmp)
+                    bmp.Save(Path.Combine(folder, name + ".png"), ImageFormat.Png);
                 count++;
             }
             return count;
