@@ -106,12 +106,16 @@ namespace GameWizard.Tests
                 {
                     ChildSprite cs = Editor.New(wnd);
                     int step = saved.MajorGridStep + 8, icon = cs.Sprite.Icon.Width + 8;
-                    Answer<OptionsForm>(f => { f.option.MajorGridStep = step; f.option.AxesVisible = false; f.option.IconSize = icon; f.AcceptButton.PerformClick(); });
+                    string texture = Path.Combine(m_sDir, "t.png");
+                    using (Bitmap bmp = Noise(4, 4))
+                        bmp.Save(texture, ImageFormat.Png);
+                    Answer<OptionsForm>(f => { f.option.MajorGridStep = step; f.option.AxesVisible = false; f.option.IconSize = icon; f.option.TexturePath = texture; f.AcceptButton.PerformClick(); });
                     Item(wnd.MainMenuStrip.Items, "&Option").PerformClick();
                     Assert.Equal(step, cs.optionsParams.MajorGridStep);
                     Assert.Equal(icon, cs.Sprite.Icon.Width); // the tree's icons are made again at the new size
                     Assert.False(Editor.Field<ToolStripButton>(cs, "tsbViewAxes").Checked);
                     Assert.Equal(step, new OptionPatameters().MajorGridStep); // what the next start reads
+                    Assert.NotNull(new OptionPatameters().textureBrush); // its texture, ready for a switch to the texture brush
 
                     Answer<OptionsForm>(f => { f.option.MajorGridStep = 1; f.CancelButton.PerformClick(); });
                     Item(wnd.MainMenuStrip.Items, "&Option").PerformClick();
@@ -208,6 +212,33 @@ namespace GameWizard.Tests
                         for (int x = 0; x < to.Width; x++)
                             Assert.Equal(src.GetPixel(from.X + x, from.Y + y), packed.GetPixel(to.X + x, to.Y + y));
                 }
+            }
+        }
+
+        [Fact] // J20
+        public void OptimizerKeepsTheSpacingAtTheEdgeAndPacksTight()
+        {
+            Modules modules = new Modules(), tight = new Modules();
+            modules.Items.Add(NewModule(0, 0, 18, 10));
+            modules.Items.Add(NewModule(20, 0, 1, 22));
+            modules.Items.Add(NewModule(30, 0, 15, 21));
+            tight.Items.Add(NewModule(0, 0, 14, 2));
+            tight.Items.Add(NewModule(20, 0, 2, 17));
+            tight.Items.Add(NewModule(30, 0, 9, 10));
+            Modules sol;
+            using (Bitmap src = Noise(64, 64))
+            {
+                using (Bitmap packed = ModuleOptimizerUI.Pack(src, modules, 0, 256, 256, 3, out sol))
+                    for (int k = 0; k < modules.Count; k++)
+                        for (int j = 0; j < k; j++)
+                        {
+                            Rectangle other = sol.Items[j].m_Region;
+                            other.Inflate(3, 3); // the spacing, also right of and below a module at x or y 0
+                            Assert.False(sol.Items[k].m_Region.IntersectsWith(other));
+                        }
+                // the image's size follows each module to where it moved up or left, not where it was first put
+                using (Bitmap packed = ModuleOptimizerUI.Pack(src, tight, 0, 256, 256, 0, out sol))
+                    Assert.Equal(new Size(14, 19), packed.Size);
             }
         }
 
