@@ -130,6 +130,16 @@ namespace GameWizard.Tests
             Do("tsbUp_Click");
             Assert.Equal(new[] { files[1], files[0] }, m_S.Entity.m_SpriteImages.Items.Select(i => i.m_sImagePath));
             Assert.Equal(new[] { 1, 0 }, m_S.Entity.m_Modules.Items.Select(m => m.m_nImageId));
+
+            Select(m_S.SpriteImages); // the Images root shows the current image on the canvas
+            Point p = new Point(3, 3);
+            p = m_S.PointToScreen(ref p, SpriteModel.eTransforms.All);
+            using (Bitmap b = new Bitmap(p.X + 8, p.Y + 8))
+            {
+                using (Graphics g = Graphics.FromImage(b))
+                    m_S.Paint(g, eTreeRootType.Images);
+                Assert.Equal(Color.Red.ToArgb(), b.GetPixel(p.X, p.Y).ToArgb());
+            }
         }
 
         [Fact] // J6

@@ -1503,10 +1503,10 @@ namespace GameWizard.SpriteUI
 
                 case eTreeRootType.Images:
                 case eTreeRootType.Image:
-                    SpriteImageUI simg = selectedItem as SpriteImageUI;
+                    SpriteImageUI simg = (selectedItem as SpriteImageUI) ?? SpriteImages.GetImage(SelectedImageIndex); // the Images root shows the current image
                     if (SelectedImageIndex >= 0)
 					{
-                        (selectedItem as SpriteImageUI).Draw(g);
+                        simg.Draw(g);
 					}
                     foreach (ModuleUI m in Modules.Items)
                     {
