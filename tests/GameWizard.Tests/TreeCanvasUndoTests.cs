@@ -202,6 +202,7 @@ namespace GameWizard.Tests
                 Assert.Same(b, ((ModuleLinkUI)s.Frames.Items[1].Items[0]).m_ModuleUI);
                 redo.PerformClick();
                 Assert.Equal(deleted, Saved(cs));
+                Assert.Same(s.Modules.m_TreeNodeAdv, cs.treeSpriteAdv.SelectedNode); // B is gone: its parent, as undo of an add
                 undo.PerformClick();
 
                 ToolStripMenuItem edit = DialogTests.Item(wnd.MainMenuStrip.Items, "&Edit");

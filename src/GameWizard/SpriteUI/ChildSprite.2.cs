@@ -124,6 +124,10 @@ namespace GameWizard.SpriteUI
                     foreach (var obj in oldAction.undoEntries)
                     {
                         EntityUI entityUI = obj.GetObject() as EntityUI;
+                        if (entityUI.Index < 0)
+                        {
+                            entityUI = entityUI.Parent;
+                        }
                         TreeNodeAdv node = entityUI.m_TreeNodeAdv;
 
                         if (nodeList.Contains(node) == false)
