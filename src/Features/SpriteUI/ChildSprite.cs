@@ -14,6 +14,8 @@ namespace GameWizard.SpriteUI
         private void propertyGrid_SelectedGridItemChanged(object sender, SelectedGridItemChangedEventArgs e)
         {
             selectedGridItem = e.NewSelection;
+            while (selectedGridItem.Parent != null && selectedGridItem.Parent.GridItemType == GridItemType.Property)
+                selectedGridItem = selectedGridItem.Parent; // a sub-property changes the value of the object's own property
             if (selectedGridItem.GridItemType != GridItemType.Category)
             {
                 selectedObjects = propertyGrid.SelectedObjects;
@@ -21,7 +23,7 @@ namespace GameWizard.SpriteUI
                 for (int i = 0; i < selectedObjects.Length; ++i)
                 {
                     Type type = selectedObjects[i].GetType();
-                    PropertyInfo info = type.GetProperty(e.NewSelection.PropertyDescriptor.Name);
+                    PropertyInfo info = type.GetProperty(selectedGridItem.PropertyDescriptor.Name);
                     selectedObjectsValues[i] = info.GetValue(selectedObjects[i], null);
                 }
             }

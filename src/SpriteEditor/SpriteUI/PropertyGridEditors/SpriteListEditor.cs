@@ -84,7 +84,8 @@ namespace GameWizard.SpriteUI.PropertyGridEditors
 					}
 					break;
 			}
-			lbEntities.SelectedIndex = Index;
+			if(lbEntities.Items.Count > 0)
+				lbEntities.SelectedIndex = Index;
 			lbEntities.ItemHeight = 64;
 		}
 
@@ -134,6 +135,8 @@ namespace GameWizard.SpriteUI.PropertyGridEditors
 		private void lbEntities_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
 			Index = lbEntities.SelectedIndex;
+			if(Index < 0)
+				return;
 			switch(type)
 			{
 				case eTreeRootType.ModuleLink:
