@@ -193,6 +193,7 @@ namespace GameWizard.SpriteUI
             {
                 GraphicUtils.DrawLine(g, pen, xl, clipRect.Top, xl, clipRect.Bottom, 1);
             }
+            pen.Dispose();
             Sprite.RevertTransforms(ref g, eTransforms.All);
         }
 
@@ -208,6 +209,7 @@ namespace GameWizard.SpriteUI
             GraphicUtils.DrawLine(g, gp, clipRect.Left, 0, clipRect.Right, 0, 1);
             GraphicUtils.DrawLine(g, gp, 0, clipRect.Top, 0, clipRect.Bottom, 1);
             GraphicUtils.DrawString(g, 0 + "," + 0, Brushes.Black, 0, 0, Sprite.StringFormat);
+            gp.Dispose();
             Sprite.RevertTransforms(ref g, eTransforms.All);
         }
 

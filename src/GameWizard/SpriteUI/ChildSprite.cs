@@ -1847,7 +1847,7 @@ namespace GameWizard.SpriteUI
 			// ofdLoadImage
 			// 
 			this.ofdLoadImage.FileName = "Add Iimage";
-			this.ofdLoadImage.Filter = "\"Images (BMP, JPG, PNG, GIF)|*.bmp;*.jpg;*.png;*.gif|All Files|*.*\"";
+			this.ofdLoadImage.Filter = "Images (BMP, JPG, PNG, GIF)|*.bmp;*.jpg;*.png;*.gif|All Files|*.*";
 			this.ofdLoadImage.Multiselect = true;
 			// 
 			// sfdSaveSprite

@@ -554,7 +554,7 @@ namespace GameWizard.SpriteUI
         public void DrawRegion(Graphics g, int ImageId, int x_dest, int y_dest, int w_dest, int h_dest, RectangleF source)
         {
 			if (ImageId < 0 || ImageId >= SpriteImages.Count) return;
-            GraphicUtils.DrawRegion(g, GetImage(ImageId), 0, 0, w_dest, h_dest, source);
+            GraphicUtils.DrawRegion(g, GetImage(ImageId), x_dest, y_dest, w_dest, h_dest, source);
         }
 
         public SpriteImageUI AddImage(string path)
@@ -1534,7 +1534,10 @@ namespace GameWizard.SpriteUI
         {
             loading = true;        
             if (!Entity.LoadFromFile(filePath))
+            {
+                loading = false;
                 return false;
+            }
             Init();
 			iconMaker.DelayStartThread = false;
 			iconMaker.Start();

@@ -399,6 +399,7 @@ namespace GameWizard.SpriteUI
                 pictureBoxBackBuffer.Refresh();
                 Sprite.urManager.Clear(); // we dont want to keep the references. GC will clean all.
             }
+            mdOptUI.Dispose();
         }
 
         private void importSpriteToolStripMenuItem_Click(object sender, EventArgs e)

@@ -130,6 +130,8 @@ namespace GameWizard.SpriteUI.PropertyGridEditors
 			ent.DrawInRectangle(e.Graphics, RectangleF.Empty, thumbBounds);
 			Pen p = new Pen(Color.Black);
 			GraphicUtils.DrawRectangle(e.Graphics, ref p, thumbBounds.X, thumbBounds.Y, thumbBounds.Width, thumbBounds.Height, 1);
+			p.Dispose();
+			sf.Dispose();
 		}
 
 		private void lbEntities_MouseDoubleClick(object sender, MouseEventArgs e)
