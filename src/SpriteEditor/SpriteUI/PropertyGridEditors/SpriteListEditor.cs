@@ -84,7 +84,8 @@ namespace GameWizard.SpriteUI.PropertyGridEditors
 					}
 					break;
 			}
-			lbEntities.SelectedIndex = Index;
+			if(lbEntities.Items.Count > 0)
+				lbEntities.SelectedIndex = Index;
 			lbEntities.ItemHeight = 64;
 		}
 
@@ -129,11 +130,15 @@ namespace GameWizard.SpriteUI.PropertyGridEditors
 			ent.DrawInRectangle(e.Graphics, RectangleF.Empty, thumbBounds);
 			Pen p = new Pen(Color.Black);
 			GraphicUtils.DrawRectangle(e.Graphics, ref p, thumbBounds.X, thumbBounds.Y, thumbBounds.Width, thumbBounds.Height, 1);
+			p.Dispose();
+			sf.Dispose();
 		}
 
 		private void lbEntities_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
 			Index = lbEntities.SelectedIndex;
+			if(Index < 0)
+				return;
 			switch(type)
 			{
 				case eTreeRootType.ModuleLink:
