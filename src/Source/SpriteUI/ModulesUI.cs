@@ -121,11 +121,13 @@ namespace GameWizard.SpriteUI
             }
             if (ent.Index < thumbs.Count)
             {
-                // the last box goes and the modules after ent move down one box: the selection stays on its module, or goes to the one that takes its box
-                int selected = thumbs.IndexOf(selectedPictureBox);
-                if (selected > ent.Index || selected == thumbs.Count - 1)
+                if (selectedPictureBox == thumbs[ent.Index])
                 {
-                    selectedPictureBox = selected > 0 ? thumbs[selected - 1] : null;
+                    selectedPictureBox = null;
+                }
+                else if (thumbs.IndexOf(selectedPictureBox) > ent.Index) // the last box goes and the modules after ent move down one box: the selection moves with its module
+                {
+                    selectedPictureBox = thumbs[thumbs.IndexOf(selectedPictureBox) - 1];
                 }
                 thumbs[thumbs.Count - 1].Dispose(); // off the strip, and no paint already queued for it comes after
                 thumbs.RemoveAt(thumbs.Count - 1);
