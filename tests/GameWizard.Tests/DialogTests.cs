@@ -187,55 +187,40 @@ namespace GameWizard.Tests
         [Fact] // J20
         public void OptimizerPackingKeepsPixelsWithoutOverlap()
         {
-            Modules modules = new Modules();
+            Modules modules = new Modules(), edge = new Modules(), tight = new Modules();
             modules.Items.Add(NewModule(0, 0, 10, 6));
             modules.Items.Add(NewModule(40, 30, 8, 12));
             modules.Items.Add(NewModule(20, 50, 15, 4));
             modules.Items.Add(NewModule(55, 5, 5, 5));
-            Modules sol;
-            using (Bitmap src = Noise(64, 64))
-            using (Bitmap packed = ModuleOptimizerUI.Pack(src, modules, 0, 256, 256, 1, out sol))
-            {
-                Assert.NotNull(packed);
-                for (int k = 0; k < modules.Count; k++)
-                {
-                    Rectangle from = modules.Items[k].m_Region, to = sol.Items[k].m_Region;
-                    Assert.Equal(from.Size, to.Size);
-                    Assert.True(new Rectangle(Point.Empty, packed.Size).Contains(to));
-                    for (int j = 0; j < k; j++)
-                    {
-                        Rectangle other = sol.Items[j].m_Region;
-                        other.Inflate(1, 1); // the spacing
-                        Assert.False(to.IntersectsWith(other));
-                    }
-                    for (int y = 0; y < to.Height; y++)
-                        for (int x = 0; x < to.Width; x++)
-                            Assert.Equal(src.GetPixel(from.X + x, from.Y + y), packed.GetPixel(to.X + x, to.Y + y));
-                }
-            }
-        }
-
-        [Fact] // J20
-        public void OptimizerKeepsTheSpacingAtTheEdgeAndPacksTight()
-        {
-            Modules modules = new Modules(), tight = new Modules();
-            modules.Items.Add(NewModule(0, 0, 18, 10));
-            modules.Items.Add(NewModule(20, 0, 1, 22));
-            modules.Items.Add(NewModule(30, 0, 15, 21));
+            edge.Items.Add(NewModule(0, 0, 18, 10)); // the spacing is kept also right of and below a module at x or y 0
+            edge.Items.Add(NewModule(20, 0, 1, 22));
+            edge.Items.Add(NewModule(30, 0, 15, 21));
             tight.Items.Add(NewModule(0, 0, 14, 2));
             tight.Items.Add(NewModule(20, 0, 2, 17));
             tight.Items.Add(NewModule(30, 0, 9, 10));
             Modules sol;
             using (Bitmap src = Noise(64, 64))
             {
-                using (Bitmap packed = ModuleOptimizerUI.Pack(src, modules, 0, 256, 256, 3, out sol))
-                    for (int k = 0; k < modules.Count; k++)
-                        for (int j = 0; j < k; j++)
+                foreach (Tuple<Modules, int> run in new[] { Tuple.Create(modules, 1), Tuple.Create(edge, 3) })
+                    using (Bitmap packed = ModuleOptimizerUI.Pack(src, run.Item1, 0, 256, 256, run.Item2, out sol))
+                    {
+                        Assert.NotNull(packed);
+                        for (int k = 0; k < run.Item1.Count; k++)
                         {
-                            Rectangle other = sol.Items[j].m_Region;
-                            other.Inflate(3, 3); // the spacing, also right of and below a module at x or y 0
-                            Assert.False(sol.Items[k].m_Region.IntersectsWith(other));
+                            Rectangle from = run.Item1.Items[k].m_Region, to = sol.Items[k].m_Region;
+                            Assert.Equal(from.Size, to.Size);
+                            Assert.True(new Rectangle(Point.Empty, packed.Size).Contains(to));
+                            for (int j = 0; j < k; j++)
+                            {
+                                Rectangle other = sol.Items[j].m_Region;
+                                other.Inflate(run.Item2, run.Item2); // the spacing
+                                Assert.False(to.IntersectsWith(other));
+                            }
+                            for (int y = 0; y < to.Height; y++)
+                                for (int x = 0; x < to.Width; x++)
+                                    Assert.Equal(src.GetPixel(from.X + x, from.Y + y), packed.GetPixel(to.X + x, to.Y + y));
                         }
+                    }
                 // the image's size follows each module to where it moved up or left, not where it was first put
                 using (Bitmap packed = ModuleOptimizerUI.Pack(src, tight, 0, 256, 256, 0, out sol))
                     Assert.Equal(new Size(14, 19), packed.Size);
