@@ -121,13 +121,14 @@ namespace GameWizard.SpriteUI
             }
             if (ent.Index < thumbs.Count)
             {
+                int selected = thumbs.IndexOf(selectedPictureBox);
                 if (selectedPictureBox == thumbs[ent.Index])
                 {
                     selectedPictureBox = null;
                 }
-                else if (thumbs.IndexOf(selectedPictureBox) > ent.Index) // the last box goes and the modules after ent move down one box: the selection moves with its module
+                else if (selected > ent.Index) // the last box goes and the modules after ent move down one box: the selection moves with its module
                 {
-                    selectedPictureBox = thumbs[thumbs.IndexOf(selectedPictureBox) - 1];
+                    selectedPictureBox = thumbs[selected - 1];
                 }
                 thumbs[thumbs.Count - 1].Dispose(); // off the strip, and no paint already queued for it comes after
                 thumbs.RemoveAt(thumbs.Count - 1);
