@@ -248,7 +248,7 @@ namespace GameWizard.SpriteUI
 
 		public eTreeRootType GetEntityType(Aga.Controls.Tree.TreeNodeAdv node)
 		{
-			EntityUI ent = (node.Tag as EntityNode).EntityTag as EntityUI;
+			EntityUI ent = (node.Tag as EntityNode).EntityTag;
 			return GetEntityType(ent);
 		}
 
@@ -707,8 +707,8 @@ namespace GameWizard.SpriteUI
                         if (ml.ModuleID == m.Id)
                         {
                             float oldHeight = ml.Width;
-                            float newX = ml.X + (int)(MathUtils.Cos(ml.Angle) * ((float)oldHeight / 2f));
-                            float newY = ml.Y + (int)(MathUtils.Sin(ml.Angle) * ((float)oldHeight / 2f));
+                            float newX = ml.X + (int)(MathUtils.Cos(ml.Angle) * (oldHeight / 2f));
+                            float newY = ml.Y + (int)(MathUtils.Sin(ml.Angle) * (oldHeight / 2f));
                             ModuleLinkUI newMl = this.GenerateModuleLink(f, first, ml.Index);
                             ml.Width = (int)oldHeight / 2;
 
@@ -759,8 +759,8 @@ namespace GameWizard.SpriteUI
                         if (m.ModuleID == ml.Id)
                         {
                             float oldHeight = m.Height;
-                            float newX = m.X - (int)(MathUtils.Sin(m.Angle) * ((float)oldHeight / 2f));
-                            float newY = m.Y + (int)(MathUtils.Cos(m.Angle) * ((float)oldHeight / 2f));
+                            float newX = m.X - (int)(MathUtils.Sin(m.Angle) * (oldHeight / 2f));
+                            float newY = m.Y + (int)(MathUtils.Cos(m.Angle) * (oldHeight / 2f));
                             ModuleLinkUI newMl = this.GenerateModuleLink(f, first, m.Index);
                             m.Height = (int)oldHeight / 2;
 
@@ -1440,7 +1440,7 @@ namespace GameWizard.SpriteUI
 					{
                         SelectedImage.Draw(g);
 					}
-                    bool showAll = (this.SpriteUI.csParent as ChildSprite).optionsParams.ShowAllModule;
+                    bool showAll = this.SpriteUI.csParent.optionsParams.ShowAllModule;
                     if (showAll)
 					{
 						foreach (ModuleUI m in Modules.Items)
