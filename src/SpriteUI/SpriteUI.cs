@@ -789,7 +789,7 @@ namespace GameWizard.SpriteUI
         {
             ModuleUI first = selectedItems[0] as ModuleUI;
             
-            DialogResult dr = dr = MessageBox.Show("Are you sure you want to merge selected modules?\n " +
+            DialogResult dr = MessageBox.Show("Are you sure you want to merge selected modules?\n " +
                         "This action will automatically delete modules from frames!\n " +
                         "All modules will be merged into module: \"" + first.Name + "\";id=" + first.Id,
                         "Confirm Delete",
