@@ -706,16 +706,16 @@ namespace GameWizard.SpriteUI
                     {
                         if (ml.ModuleID == m.Id)
                         {
-                            float oldHeight = ml.Width;
-                            float newX = ml.X + (int)(MathUtils.Cos(ml.Angle) * (oldHeight / 2f));
-                            float newY = ml.Y + (int)(MathUtils.Sin(ml.Angle) * (oldHeight / 2f));
+                            float oldWidth = ml.Width;
+                            float newX = ml.X + (int)(MathUtils.Cos(ml.Angle) * (oldWidth / 2f));
+                            float newY = ml.Y + (int)(MathUtils.Sin(ml.Angle) * (oldWidth / 2f));
                             ModuleLinkUI newMl = this.GenerateModuleLink(f, first, ml.Index);
-                            ml.Width = (int)oldHeight / 2;
+                            ml.Width = (int)oldWidth / 2;
 
                             newMl.X = (int)newX;
                             newMl.Y = (int)newY;
                             newMl.Height = ml.Height;
-                            newMl.Width = (int)oldHeight - ml.Width;
+                            newMl.Width = (int)oldWidth - ml.Width;
                             newMl.Angle = ml.Angle;
                             newMl.Color = ml.Color;
                             newMl.Alpha = ml.Alpha;
