@@ -680,7 +680,7 @@ namespace GameWizard.SpriteUI
 				case DropLocation.Above:
 					for (int i = 0; i < selectedNodes1.Count; i++)
 					{
-						EntityUI entity = Sprite.GetEntity(selectedNodes1[i]) as EntityUI;
+						EntityUI entity = Sprite.GetEntity(selectedNodes1[i]);
 						entity.MoveItem(node.Index);
 						selectedNodes.Add(entity.m_TreeNodeAdv);
 					}
@@ -690,7 +690,7 @@ namespace GameWizard.SpriteUI
 				case DropLocation.Inner:
 					for (int i = 0; i < selectedNodes1.Count; i++)
 					{
-						EntityUI entity = Sprite.GetEntity(selectedNodes1[i]) as EntityUI;
+						EntityUI entity = Sprite.GetEntity(selectedNodes1[i]);
 						entity.MoveItem(node.Index + 1 + i);
 						selectedNodes.Add(entity.m_TreeNodeAdv);
 					}

@@ -975,7 +975,7 @@ namespace GameWizard.SpriteUI
                 if (!newprop.Equals(selectedObjectsValues[i]))
                 {
                     Sprite.urManager.CurrentAction.AddEntryPI(selectedObjects[i], prop,
-                        (object)selectedObjectsValues[i]);
+                        selectedObjectsValues[i]);
                 }
             }
             Sprite.urManager.EndAction();

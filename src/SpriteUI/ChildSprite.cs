@@ -262,7 +262,7 @@ namespace GameWizard.SpriteUI
                 {
                     Point startPoint = Sprite.selectedItem.ScreenPointToLocalSpace(ref mousePos, eTransforms.NoRotate);
                     int distance = (int)MathUtils.Distance(startPoint);
-                    float angle = (float)MathUtils.AngleX((float)startPoint.X, (float)startPoint.Y, 0.0f, 0.0f);
+                    float angle = (float)MathUtils.AngleX(startPoint.X, startPoint.Y, 0.0f, 0.0f);
                     foreach (EntityUI it in Sprite.selectedItems)
                     {
                         it.DrawRotationArc(g, distance, angle);
@@ -272,7 +272,7 @@ namespace GameWizard.SpriteUI
                 {
                     Point startPoint = Sprite.selectedItem.ScreenPointToLocalSpace(ref mousePos, eTransforms.NoRotate);
                     int distance = (int)MathUtils.Distance(startPoint);
-                    float angle = (float)MathUtils.AngleX((float)startPoint.X, (float)startPoint.Y, 0.0f, 0.0f);
+                    float angle = (float)MathUtils.AngleX(startPoint.X, startPoint.Y, 0.0f, 0.0f);
                     if (type == eTreeRootType.ModuleLink)
                     {
                         angle = (Sprite.selectedItem as ModuleLinkUI).Angle - angle;
@@ -482,7 +482,7 @@ namespace GameWizard.SpriteUI
                                     {
                                         Point startPoint = Sprite.selectedItem.ScreenPointToLocalSpace(ref screenPoint, eTransforms.NoRotate);
                                         double distance = MathUtils.Distance(startPoint);
-                                        float angle = (float)MathUtils.AngleX((float)startPoint.X, (float)startPoint.Y, 0.0f, 0.0f);
+                                        float angle = (float)MathUtils.AngleX(startPoint.X, startPoint.Y, 0.0f, 0.0f);
                                         foreach (EntityUI it in Sprite.selectedItems)
                                         {
                                             it.Rotate(angle);
@@ -492,7 +492,7 @@ namespace GameWizard.SpriteUI
                                     {
                                         Point startPoint = Sprite.selectedItem.ScreenPointToLocalSpace(ref screenPoint, eTransforms.NoRotate);
                                         double distance = MathUtils.Distance(startPoint);
-                                        float angle = (float)MathUtils.AngleX((float)startPoint.X, (float)startPoint.Y, 0.0f, 0.0f);
+                                        float angle = (float)MathUtils.AngleX(startPoint.X, startPoint.Y, 0.0f, 0.0f);
                                         eTreeRootType entityType = Sprite.selectedItem.EntityType;
                                         if (entityType == eTreeRootType.ModuleLink)
                                         {
