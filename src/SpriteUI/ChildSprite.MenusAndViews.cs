@@ -35,15 +35,15 @@ namespace GameWizard.SpriteUI
 
         private void tsmiMoveLeftFrame_Click(object sender, EventArgs e)
         {
-            FrameUI world = Sprite.Frames.GetFrameBySelectedThumb();
-            world.MoveItem(world.Index - 1);
+            FrameUI frame = Sprite.Frames.GetFrameBySelectedThumb();
+            frame.MoveItem(frame.Index - 1);
             Sprite.Frames.ThumbsControl.Refresh();
         }
 
         private void tsmiMoveRightFrame_Click(object sender, EventArgs e)
         {
-            FrameUI world = Sprite.Frames.GetFrameBySelectedThumb();
-            world.MoveItem(world.Index + 2);
+            FrameUI frame = Sprite.Frames.GetFrameBySelectedThumb();
+            frame.MoveItem(frame.Index + 2);
             Sprite.Frames.ThumbsControl.Refresh();
         }
 
