@@ -39,8 +39,7 @@ namespace GameWizard.Utils
         {
             get
             {
-                double det = Elements[0] * Elements[3] - Elements[1] * Elements[2];
-                return det;
+                return Elements[SX_Pos] * Elements[SY_Pos] - Elements[ShearX_Pos] * Elements[ShearY_Pos];
             }
         }
         
@@ -48,7 +47,7 @@ namespace GameWizard.Utils
         {
             get
             {
-                return Elements[4];
+                return Elements[TX_Pos];
             }
         }
 
@@ -56,7 +55,7 @@ namespace GameWizard.Utils
         {
             get
             {
-                return Elements[5];
+                return Elements[TY_Pos];
             }
         }
 
@@ -129,15 +128,15 @@ namespace GameWizard.Utils
             {
                 case MatrixOrder.Prepend:
                     systemMatrix.Translate((float)dx, (float)dy, System.Drawing.Drawing2D.MatrixOrder.Prepend);
-                    double matrix0 = Elements[0] * dx + Elements[2] * dy + Elements[4];
-                    double matrix1 = Elements[1] * dx + Elements[3] * dy + Elements[5];
-                    Elements[4] = matrix0;
-                    Elements[5] = matrix1;
+                    double matrix0 = Elements[SX_Pos] * dx + Elements[ShearY_Pos] * dy + Elements[TX_Pos];
+                    double matrix1 = Elements[ShearX_Pos] * dx + Elements[SY_Pos] * dy + Elements[TY_Pos];
+                    Elements[TX_Pos] = matrix0;
+                    Elements[TY_Pos] = matrix1;
                     break;
                 case MatrixOrder.Append:
                     systemMatrix.Translate((float)dx, (float)dy, System.Drawing.Drawing2D.MatrixOrder.Append);
-                    Elements[4] = Elements[4] + dx;
-                    Elements[5] = Elements[5] + dy;
+                    Elements[TX_Pos] = Elements[TX_Pos] + dx;
+                    Elements[TY_Pos] = Elements[TY_Pos] + dy;
                     break;
             }
         }
@@ -156,14 +155,14 @@ namespace GameWizard.Utils
             {
                 case MatrixOrder.Prepend:
                     systemMatrix.Rotate((float)angle,System.Drawing.Drawing2D.MatrixOrder.Prepend);
-                    double matrix0 = MathUtils.Cos(angle) * Elements[0] + MathUtils.Sin(angle) * Elements[2];
-                    double matrix1 = MathUtils.Cos(angle) * Elements[1] + MathUtils.Sin(angle) * Elements[3];
-                    double matrix2 = -MathUtils.Sin(angle) * Elements[0] + MathUtils.Cos(angle) * Elements[2];
-                    double matrix3 = -MathUtils.Sin(angle) * Elements[1] + MathUtils.Cos(angle) * Elements[3];
-                    Elements[0] = matrix0;
-                    Elements[1] = matrix1;
-                    Elements[2] = matrix2;
-                    Elements[3] = matrix3;
+                    double matrix0 = MathUtils.Cos(angle) * Elements[SX_Pos] + MathUtils.Sin(angle) * Elements[ShearY_Pos];
+                    double matrix1 = MathUtils.Cos(angle) * Elements[ShearX_Pos] + MathUtils.Sin(angle) * Elements[SY_Pos];
+                    double matrix2 = -MathUtils.Sin(angle) * Elements[SX_Pos] + MathUtils.Cos(angle) * Elements[ShearY_Pos];
+                    double matrix3 = -MathUtils.Sin(angle) * Elements[ShearX_Pos] + MathUtils.Cos(angle) * Elements[SY_Pos];
+                    Elements[SX_Pos] = matrix0;
+                    Elements[ShearX_Pos] = matrix1;
+                    Elements[ShearY_Pos] = matrix2;
+                    Elements[SY_Pos] = matrix3;
                 break;
                 case MatrixOrder.Append:
                     systemMatrix.Rotate((float)angle, System.Drawing.Drawing2D.MatrixOrder.Append);
@@ -208,10 +207,10 @@ namespace GameWizard.Utils
             {
                 case MatrixOrder.Prepend:
                     systemMatrix.Scale((float)sx, (float)sy, System.Drawing.Drawing2D.MatrixOrder.Prepend);
-                    Elements[0] = Elements[0] * sx;
-                    Elements[1] = Elements[1] * sx;
-                    Elements[2] = Elements[2] * sy;
-                    Elements[3] = Elements[3] * sy;
+                    Elements[SX_Pos] = Elements[SX_Pos] * sx;
+                    Elements[ShearX_Pos] = Elements[ShearX_Pos] * sx;
+                    Elements[ShearY_Pos] = Elements[ShearY_Pos] * sy;
+                    Elements[SY_Pos] = Elements[SY_Pos] * sy;
                 break;
                 case MatrixOrder.Append:
                     systemMatrix.Scale((float)sx, (float)sy, System.Drawing.Drawing2D.MatrixOrder.Append);
@@ -224,10 +223,10 @@ namespace GameWizard.Utils
             {
                 case MatrixOrder.Prepend:
                     systemMatrix.Scale(sx, sy, System.Drawing.Drawing2D.MatrixOrder.Prepend);
-                    Elements[0] = Elements[0] * sx;
-                    Elements[1] = Elements[1] * sx;
-                    Elements[2] = Elements[2] * sy;
-                    Elements[3] = Elements[3] * sy;
+                    Elements[SX_Pos] = Elements[SX_Pos] * sx;
+                    Elements[ShearX_Pos] = Elements[ShearX_Pos] * sx;
+                    Elements[ShearY_Pos] = Elements[ShearY_Pos] * sy;
+                    Elements[SY_Pos] = Elements[SY_Pos] * sy;
                     break;
                 case MatrixOrder.Append:
                     systemMatrix.Scale(sx, sy, System.Drawing.Drawing2D.MatrixOrder.Append);
