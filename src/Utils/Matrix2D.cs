@@ -173,12 +173,12 @@ namespace GameWizard.Utils
         /// <summary>
         /// Rotates the Matrix by given angle in radians
         /// </summary>
-        public void RotateByRadian(double degree)
+        public void RotateByRadian(double angle)
         {
-            RotateByRadian(degree, MatrixOrder.Prepend);
+            RotateByRadian(angle, MatrixOrder.Prepend);
         }
 
-        public void RotateByRadian(double degree, MatrixOrder order)
+        public void RotateByRadian(double angle, MatrixOrder order)
         {
             switch (order)
             {
