@@ -276,9 +276,7 @@ namespace GameWizard.Utils
             float m22 = g.Transform.Elements[3];
 
             float len = (float)Math.Sqrt(m11 * m11 + m12 * m12 + m21 * m21 + m22 * m22);
-            float pixelSize = (float)Math.Sqrt(2) / len;
-
-            return pixelSize;
+            return (float)Math.Sqrt(2) / len;
         }
     }
 }

@@ -154,8 +154,8 @@ namespace GameWizard.Utils
 
         public static double AngleX(float x1, float y1, float x2, float y2) 
         {
-            double dx = (double)(x1 - x2);
-            double dy = (double)(y1 - y2);
+            double dx = x1 - x2;
+            double dy = y1 - y2;
             double rho = Math.Sqrt(dx * dx + dy * dy);
             if (rho == 0) {
                 return 0;
