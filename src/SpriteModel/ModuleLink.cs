@@ -44,8 +44,8 @@ namespace GameWizard.SpriteModel
             if ((transform & eTransforms.Scale) != 0)
             {
                 Module module = m_Sprite.GetModuleById(m_nModuleId);
-                float sX = (float)(m_nWidth / (float)module.m_Region.Width);
-                float sY = (float)(m_nHeight / (float)module.m_Region.Height);
+                float sX = m_nWidth / (float)module.m_Region.Width;
+                float sY = m_nHeight / (float)module.m_Region.Height;
 
                 if (sX == 0)
                     sX = (float)1e-8;
