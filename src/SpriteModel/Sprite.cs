@@ -61,10 +61,10 @@ namespace GameWizard.SpriteModel {
             if (xDoc == null) {
                 System.Version version = System.Reflection.Assembly.GetEntryAssembly().GetName().Version;
                 xDoc = new XmlDocument();
-                XmlDeclaration xEntity1 = xDoc.CreateXmlDeclaration("1.0", null, null);
-                XmlComment gitVersion = xDoc.CreateComment("Saved by GameWizard v" + version.ToString());
-                xDoc.AppendChild(xEntity1);
-                xDoc.AppendChild(gitVersion);
+                XmlDeclaration xDeclaration = xDoc.CreateXmlDeclaration("1.0", null, null);
+                XmlComment xVersionComment = xDoc.CreateComment("Saved by GameWizard v" + version.ToString());
+                xDoc.AppendChild(xDeclaration);
+                xDoc.AppendChild(xVersionComment);
             }
             XmlElement xEntity = xDoc.CreateElement("Sprite");
             base.SaveToXml(xDoc, xEntity, type);
