@@ -45,10 +45,10 @@ namespace GameWizard.SpriteUI
 
             if (fileList.Count > size)
             {
-                fileList.RemoveAt(10);
+                fileList.RemoveAt(size);
 
                 // we do not want more than 10 items in the MRU
-                menuItem.DropDownItems.RemoveAt(10);
+                menuItem.DropDownItems.RemoveAt(size);
             }                
 
             if (save)
@@ -65,12 +65,11 @@ namespace GameWizard.SpriteUI
             if (key == null)
                 return;
             
-            for (int i=0; i<10; i++)
+            for (int i=0; i<size; i++)
             {
                 if (i < fileList.Count)
                 {
-                    string val = fileList[i];
-                    key.SetValue(mruKeyName + i, val);
+                    key.SetValue(mruKeyName + i, fileList[i]);
                 }
                 else
                 {
@@ -90,7 +89,7 @@ namespace GameWizard.SpriteUI
             if (key == null)
                 return;
             
-            for (int i=9; i >= 0; i--)
+            for (int i=size - 1; i >= 0; i--)
             {
                 string val = (string)key.GetValue(mruKeyName + i);
 
