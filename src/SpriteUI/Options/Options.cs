@@ -480,7 +480,7 @@ namespace GameWizard.SpriteUI.Options
 
             key.SetValue("OffsetX", offsetX);
             key.SetValue("OffsetY", offsetY);
-            key.SetValue("Zoom", (float)zoom);
+            key.SetValue("Zoom", zoom);
 
             key.SetValue("ClearBackground", enabledBackground);
             key.SetValue("BgColor1", backgroundColor1.ToArgb());
@@ -525,8 +525,7 @@ namespace GameWizard.SpriteUI.Options
 
         public OptionPatameters Clone()
         {
-            OptionPatameters newOption = (OptionPatameters)this.MemberwiseClone();
-            return newOption;
+            return (OptionPatameters)this.MemberwiseClone();
         }
     }
 }
