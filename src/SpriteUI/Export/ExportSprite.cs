@@ -199,76 +199,76 @@ namespace GameWizard.SpriteUI.Export
             #region Frames
             if (cbExportFrames.Checked)
             {                
-                XmlElement eVectors = xDoc.CreateElement("Frames");
+                XmlElement eFrames = xDoc.CreateElement("Frames");
                 if (cbFramesName.Checked)
                 {
                     XmlElement eName = xDoc.CreateElement("Name");
                     eName.SetAttribute("export", "true");
-                    eVectors.AppendChild(eName);
+                    eFrames.AppendChild(eName);
                 }
                 if (cbFramesComment.Checked)
                 {
                     XmlElement eComment = xDoc.CreateElement("Comment");
                     eComment.SetAttribute("export", "true");
-                    eVectors.AppendChild(eComment);
+                    eFrames.AppendChild(eComment);
                 }
                 if (cbModuleLinkX.Checked)
                 {
                     XmlElement eX = xDoc.CreateElement("X");
                     eX.SetAttribute("export", Convert.ToString(cBoxModuleLinkX.SelectedItem));
-                    eVectors.AppendChild(eX);
+                    eFrames.AppendChild(eX);
                 }
                 if (cbModuleLinkW.Checked)
                 {
                     XmlElement eWidth = xDoc.CreateElement("Width");
                     eWidth.SetAttribute("export", Convert.ToString(cBoxModuleLinkW.SelectedItem));
-                    eVectors.AppendChild(eWidth);
+                    eFrames.AppendChild(eWidth);
                 }
                 if (cbModuleLinkH.Checked)
                 {
                     XmlElement eHeight = xDoc.CreateElement("Height");
                     eHeight.SetAttribute("export", Convert.ToString(cBoxModuleLinkH.SelectedItem));
-                    eVectors.AppendChild(eHeight);
+                    eFrames.AppendChild(eHeight);
                 }
                 if (cbModuleLinkY.Checked)
                 {
                     XmlElement eY = xDoc.CreateElement("Y");
                     eY.SetAttribute("export", Convert.ToString(cBoxModuleLinkY.SelectedItem));
-                    eVectors.AppendChild(eY);
+                    eFrames.AppendChild(eY);
                 }
                 if (cbModuleIndex.Checked)
                 {
                     XmlElement eModuleIndex = xDoc.CreateElement("ModuleIndex");
                     eModuleIndex.SetAttribute("export", Convert.ToString(cBoxModuleIndex.SelectedItem));
-                    eVectors.AppendChild(eModuleIndex);
+                    eFrames.AppendChild(eModuleIndex);
                 }
                 if (cbModuleLinkAngle.Checked)
                 {
                     XmlElement eAngle = xDoc.CreateElement("Angle");
                     eAngle.SetAttribute("export", eExportUnitsType.Float.ToString());
-                    eVectors.AppendChild(eAngle);
+                    eFrames.AppendChild(eAngle);
                 }
                 if (cbModuleLinkColor.Checked)
                 {
                     XmlElement eColor = xDoc.CreateElement("Color");
                     eColor.SetAttribute("export", eExportUnitsType.UInt32.ToString());
-                    eVectors.AppendChild(eColor);
+                    eFrames.AppendChild(eColor);
                 }
                 if (cbModuleLinkName.Checked)
                 {
                     XmlElement eName = xDoc.CreateElement("ModuleLinkName");
                     eName.SetAttribute("export", "true");
-                    eVectors.AppendChild(eName);
+                    eFrames.AppendChild(eName);
                 }
                 if (cbModuleLinkComment.Checked)
                 {
                     XmlElement eComment = xDoc.CreateElement("ModuleLinkComment");
                     eComment.SetAttribute("export", "true");
-                    eVectors.AppendChild(eComment);
+                    eFrames.AppendChild(eComment);
                 }
-                if (eVectors.ChildNodes.Count > 0)
+                if (eFrames.ChildNodes.Count > 0)
                 {
-                    eRoot.AppendChild(eVectors);
+                    eRoot.AppendChild(eFrames);
                 }
             }
             #endregion            
@@ -518,13 +518,13 @@ namespace GameWizard.SpriteUI.Export
                 {
                     cbModuleLinkColor.Checked = true;
                 }
-                XmlNode eCommentName = eFrames.SelectSingleNode("./ModuleLinkName");
-                if (eCommentName != null)
+                XmlNode eModuleLinkName = eFrames.SelectSingleNode("./ModuleLinkName");
+                if (eModuleLinkName != null)
                 {
                     cbModuleLinkName.Checked = true;
                 }
-                XmlNode eCommentComment = eFrames.SelectSingleNode("./ModuleLinkComment");
-                if (eCommentComment != null)
+                XmlNode eModuleLinkComment = eFrames.SelectSingleNode("./ModuleLinkComment");
+                if (eModuleLinkComment != null)
                 {
                     cbModuleLinkComment.Checked = true;
                 }
@@ -600,13 +600,13 @@ namespace GameWizard.SpriteUI.Export
                 {
                     cbFrameLinkColor.Checked = true;
                 }
-                XmlNode eCommentName = eAnimations.SelectSingleNode("./FrameLinkName");
-                if (eCommentName != null)
+                XmlNode eFrameLinkName = eAnimations.SelectSingleNode("./FrameLinkName");
+                if (eFrameLinkName != null)
                 {
                     cbFrameLinkName.Checked = true;
                 }
-                XmlNode eCommentComment = eAnimations.SelectSingleNode("./FrameLinkComment");
-                if (eCommentComment != null)
+                XmlNode eFrameLinkComment = eAnimations.SelectSingleNode("./FrameLinkComment");
+                if (eFrameLinkComment != null)
                 {
                     cbFrameLinkComment.Checked = true;
                 }
