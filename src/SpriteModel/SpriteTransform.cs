@@ -3,7 +3,7 @@ using System;
 
 namespace GameWizard.SpriteModel
 {
-    public class GarviNix
+    public class SpriteTransform
     {
         public enum TransformFlags
         {
