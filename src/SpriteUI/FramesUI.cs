@@ -87,8 +87,7 @@ namespace GameWizard.SpriteUI
 
         public override int GetThumbSize()
         {
-            int ret = ThumbsControl.Height - 6 - 2 - SystemInformation.HorizontalScrollBarHeight;
-            return ret;
+            return ThumbsControl.Height - 6 - 2 - SystemInformation.HorizontalScrollBarHeight;
         }
         
         public void EnsureThumbVisible(int index)
@@ -122,8 +121,7 @@ namespace GameWizard.SpriteUI
 
         private void AddThumb(int index)
         {
-            int size = GetThumbSize();
-            int step = size;
+            int step = GetThumbSize();
             PictureBox pb = new PictureBox();
             pb.Location = new Point((step + 3) * ThumbsControl.Controls.Count + 3 + ThumbsControl.AutoScrollPosition.X, 3);
             pb.Height = step;
@@ -148,8 +146,7 @@ namespace GameWizard.SpriteUI
 
         private void ResizeThumbs()
         {
-            int size = GetThumbSize();
-            int step = size;
+            int step = GetThumbSize();
             for (int i = 0; i < thumbs.Count; i++)
             {
                 PictureBox pb = thumbs[i];

@@ -315,9 +315,7 @@ namespace GameWizard.SpriteUI
         #region ThumbImage
         public override int GetThumbSize()
         {
-            int size;
-            size = ThumbsControl.Height - 6 - 2 - SystemInformation.HorizontalScrollBarHeight;
-            return size;
+            return ThumbsControl.Height - 6 - 2 - SystemInformation.HorizontalScrollBarHeight;
         }
         // Selects the thumb and scrolls it into view.
         public void EnsureThumbVisible(int index)
@@ -355,9 +353,8 @@ namespace GameWizard.SpriteUI
         private void AddThumb(int index)
         {
             int size = GetThumbSize();
-            int w = size;
             PictureBox pb = new PictureBox();
-            pb.Location = new Point((w + 3) * ThumbsControl.Controls.Count + 3 + ThumbsControl.AutoScrollPosition.X, 3);
+            pb.Location = new Point((size + 3) * ThumbsControl.Controls.Count + 3 + ThumbsControl.AutoScrollPosition.X, 3);
 
             pb.Height = size;
             pb.Width = size;
@@ -380,11 +377,10 @@ namespace GameWizard.SpriteUI
         private void ResizeThumbs()
         {
             int size = GetThumbSize();
-            int w = size;
             for (int i = 0; i < thumbs.Count; i++)
             {
                 PictureBox pb = thumbs[i];
-                pb.Location = new Point((w + 3) * i + 3 + ThumbsControl.AutoScrollPosition.X, 3);
+                pb.Location = new Point((size + 3) * i + 3 + ThumbsControl.AutoScrollPosition.X, 3);
                 pb.Height = size;
                 pb.Width = size;
             }

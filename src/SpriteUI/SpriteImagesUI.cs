@@ -147,8 +147,7 @@ namespace GameWizard.SpriteUI
 
         public override int GetThumbSize()
         {
-            int iheight = this.ThumbsControl.Height - 6 - 2 - SystemInformation.HorizontalScrollBarHeight;
-            return iheight;
+            return this.ThumbsControl.Height - 6 - 2 - SystemInformation.HorizontalScrollBarHeight;
         }
 
 
@@ -169,8 +168,7 @@ namespace GameWizard.SpriteUI
 
         private void AddThumb(int index)
         {
-            int iheight = this.GetThumbSize();
-            int w = iheight;
+            int w = this.GetThumbSize();
             PictureBox thumb = new PictureBox();
             thumb.Location = new Point((w + 3) * this.ThumbsControl.Controls.Count + 3 + this.ThumbsControl.AutoScrollPosition.X, 3);
             thumb.Height = w;
@@ -195,8 +193,7 @@ namespace GameWizard.SpriteUI
 
         private void ResizeThumbs()
         {
-            int iheight = this.GetThumbSize();
-            int w = iheight;
+            int w = this.GetThumbSize();
             for(int i = 0; i < this.thumbs.Count; i++) {
                 PictureBox pb = this.thumbs[i];
                 pb.Location = new Point((w + 3) * i + 3 + this.ThumbsControl.AutoScrollPosition.X, 3);
