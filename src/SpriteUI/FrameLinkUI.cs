@@ -559,21 +559,21 @@ namespace GameWizard.SpriteUI
 
             m_SolidBrush.Color = m_ResizeBoxesColor;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
-            m_RectF.X += (float)r.Width / 2.0f;
+            m_RectF.X += r.Width / 2.0f;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
-            m_RectF.X += (float)r.Width / 2.0f;
+            m_RectF.X += r.Width / 2.0f;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
-            m_RectF.Y += (float)r.Height / 2.0f;
+            m_RectF.Y += r.Height / 2.0f;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
-            m_RectF.Y += (float)r.Height / 2.0f;
+            m_RectF.Y += r.Height / 2.0f;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
-            m_RectF.X -= (float)r.Width / 2.0f;
-            GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
-
-            m_RectF.X -= (float)r.Width / 2.0f;
+            m_RectF.X -= r.Width / 2.0f;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
 
-            m_RectF.Y -= (float)r.Height / 2.0f;
+            m_RectF.X -= r.Width / 2.0f;
+            GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
+
+            m_RectF.Y -= r.Height / 2.0f;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
 
             // restore transforms

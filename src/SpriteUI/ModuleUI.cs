@@ -506,7 +506,7 @@ namespace GameWizard.SpriteUI
                 else
                 {
                     // We keep the Scale factor
-                    float ss = (float)dstRect.Height / srcRect.Height;
+                    float ss = dstRect.Height / srcRect.Height;
 
                     // dstTst = size of the scaled bitmap 
                     dstRect.X += (int)(dstRect.Width - srcRect.Width * ss) / 2;
@@ -525,7 +525,7 @@ namespace GameWizard.SpriteUI
                 if (srcRect.Height < dstRect.Height)
                 {
                     // We keep the Scale factor
-                    float ss = (float)dstRect.Width / srcRect.Width;
+                    float ss = dstRect.Width / srcRect.Width;
 
                     // dstTst = size of the scaled bitmap 
                     dstRect.X += 0;
@@ -544,8 +544,8 @@ namespace GameWizard.SpriteUI
                      * We keep the Scale factor
                      */
                     // Scaled size
-                    int rw = (int)((float)dstRect.Width * (float)srcRect.Width / System.Math.Max(srcRect.Width, srcRect.Height));
-                    int rh = (int)((float)dstRect.Height * (float)srcRect.Height / System.Math.Max(srcRect.Width, srcRect.Height));
+                    int rw = (int)(dstRect.Width * srcRect.Width / System.Math.Max(srcRect.Width, srcRect.Height));
+                    int rh = (int)(dstRect.Height * srcRect.Height / System.Math.Max(srcRect.Width, srcRect.Height));
 
                     dstRect.X += (dstRect.Width - rw) / 2;
                     dstRect.Y += (dstRect.Height - rh) / 2;

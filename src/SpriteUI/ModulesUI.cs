@@ -413,7 +413,7 @@ namespace GameWizard.SpriteUI
             if (selectedPictureBox == pb)
             {
                 using (SolidBrush br = new SolidBrush(Color.FromArgb(64, 0, 0, 255)))
-                    GraphicUtils.FillRectangle(g, br, (RectangleF)new Rectangle(0, 0, pb.Width - 1, pb.Height - 1));
+                    GraphicUtils.FillRectangle(g, br, new Rectangle(0, 0, pb.Width - 1, pb.Height - 1));
             }            
         }
         #endregion // ThumbImage
