@@ -1360,8 +1360,7 @@ namespace GameWizard.SpriteUI
             EntityUI.m_PointsF[0] = ScreenPoint;
             matrix.TransformPoints(EntityUI.m_PointsF);
 
-            eResizeDirection result = this.ScaleTestWP(ref EntityUI.m_PointsF[0]);
-            return result;
+            return this.ScaleTestWP(ref EntityUI.m_PointsF[0]);
         }
 
         /// <summary>

@@ -402,8 +402,7 @@ namespace GameWizard.SpriteUI
 		{
 			if(srcRect.IsEmpty)
 			{
-				RectangleF bounds = GetBBox();
-				srcRect = bounds;
+				srcRect = GetBBox();
 			}
 			int srcMaxDim = (int)Math.Max(srcRect.Width, srcRect.Height);
 			int dstMaxdim = (int)Math.Max(dstRect.Width, dstRect.Height);

@@ -50,8 +50,7 @@ namespace GameWizard.SpriteUI
             }
             for (int i = 0; i < frm.Entity.Count; i++)
             {
-                ModuleLink el = frm.Entity.Items[i];
-                ModuleLinkUI el_ui = new ModuleLinkUI(el);
+                ModuleLinkUI el_ui = new ModuleLinkUI(frm.Entity.Items[i]);
                 frm.AddModuleLink(el_ui);
             }
             if (!SpriteUI.loading && frm.Entity.Count > 0)

@@ -753,8 +753,7 @@ namespace GameWizard.SpriteUI
             matrix.Invert();
             m_PointsF[0] = ScreenPoint;
             matrix.TransformPoints(m_PointsF);
-            eResizeDirection direction = ScaleTestWP(ref m_PointsF[0]);
-            return direction;
+            return ScaleTestWP(ref m_PointsF[0]);
         }
 
         private eResizeDirection ScaleTestWP(ref PointF wp)
