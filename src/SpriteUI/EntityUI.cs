@@ -842,7 +842,7 @@ namespace GameWizard.SpriteUI
         {
             ThreadingUtils.Lock(m_Pen, "DrawRotationWidget");
 
-            float r = 100;
+            float r = ConstantsUI.ROTATION_CIRCLE_RADIUS;
             float d = 2 * r;
             m_Pen.Color = Color.Green;
             m_Pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;

@@ -550,12 +550,12 @@ namespace GameWizard.SpriteUI
 
             RectangleF r = this.GetBBox();
 
-            m_RectF.X = m_RectF.Y = -6.0f * DrawSize / 2.0f;
+            m_RectF.X = m_RectF.Y = -ConstantsUI.CORNER_SIZE * DrawSize / 2.0f;
 
             m_RectF.X += r.X - this.X;
             m_RectF.Y += r.Y - this.Y;
 
-            m_RectF.Width = m_RectF.Height = 6.0f * DrawSize + DrawSize;
+            m_RectF.Width = m_RectF.Height = ConstantsUI.CORNER_SIZE * DrawSize + DrawSize;
 
             m_SolidBrush.Color = m_ResizeBoxesColor;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
@@ -1380,7 +1380,7 @@ namespace GameWizard.SpriteUI
             float h = BBox.Height;
 
             float pixelSize = 1.0f / this.SpriteUI.Zoom;
-            float pixelsDraw = 6 * pixelSize;
+            float pixelsDraw = ConstantsUI.CORNER_SIZE * pixelSize;
             // Scale horizontal
             m_RectF.X = -pixelsDraw / 2.0f + x;
             m_RectF.Y = -pixelsDraw / 2.0f + y;

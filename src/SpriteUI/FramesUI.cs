@@ -86,7 +86,7 @@ namespace GameWizard.SpriteUI
 
         public override int GetThumbSize()
         {
-            return ThumbsControl.Height - 6 - 2 - SystemInformation.HorizontalScrollBarHeight;
+            return ThumbsControl.Height - ConstantsUI.THUMB_SPACE - 2 - SystemInformation.HorizontalScrollBarHeight;
         }
         
         public void EnsureThumbVisible(int index)

@@ -478,8 +478,8 @@ namespace GameWizard.SpriteUI
 
             float pixel = GraphicUtils.GetPixelSize(g);
             var rect = GetBBox();
-            m_RectF.X = m_RectF.Y = -(6 * pixel) / 2;
-            m_RectF.Width = m_RectF.Height = (6 * pixel) + pixel;
+            m_RectF.X = m_RectF.Y = -(ConstantsUI.CORNER_SIZE * pixel) / 2;
+            m_RectF.Width = m_RectF.Height = (ConstantsUI.CORNER_SIZE * pixel) + pixel;
             m_SolidBrush.Color = m_ResizeBoxesColor;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
 
@@ -769,7 +769,7 @@ namespace GameWizard.SpriteUI
             float signHeight = MathUtils.Sign(Height);
 
             float zoom = 1 / SpriteUI.Zoom;
-            float resizeBoxSize = 6 * zoom;
+            float resizeBoxSize = ConstantsUI.CORNER_SIZE * zoom;
 
             m_RectF.X = -resizeBoxSize * signWidth / 2 + x;
             m_RectF.Y = -resizeBoxSize * signHeight / 2 + y;

@@ -443,8 +443,8 @@ namespace GameWizard.SpriteUI
                         GraphicUtils.FillRectangle(g, m_SolidBrush, X, Y, Width, Height);
                     }
 
-                    m_RectF.X = m_RectF.Y = -6 * pixelSize / 2;
-                    m_RectF.Width = m_RectF.Height = 6 * pixelSize + pixelSize;
+                    m_RectF.X = m_RectF.Y = -ConstantsUI.CORNER_SIZE * pixelSize / 2;
+                    m_RectF.Width = m_RectF.Height = ConstantsUI.CORNER_SIZE * pixelSize + pixelSize;
 
                     m_RectF.X += X;
                     m_RectF.Y += Y;
@@ -702,7 +702,7 @@ namespace GameWizard.SpriteUI
             float h = Height;
             float pixelSize = 1 / SpriteUI.Zoom;
 
-            float boxSize = 6 * pixelSize;
+            float boxSize = ConstantsUI.CORNER_SIZE * pixelSize;
             m_RectF.X = -boxSize / 2 + x;
             m_RectF.Y = -boxSize / 2 + y;
             m_RectF.Width = boxSize + pixelSize + w;

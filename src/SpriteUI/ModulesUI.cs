@@ -315,7 +315,7 @@ namespace GameWizard.SpriteUI
         #region ThumbImage
         public override int GetThumbSize()
         {
-            return ThumbsControl.Height - 6 - 2 - SystemInformation.HorizontalScrollBarHeight;
+            return ThumbsControl.Height - ConstantsUI.THUMB_SPACE - 2 - SystemInformation.HorizontalScrollBarHeight;
         }
         // Selects the thumb and scrolls it into view.
         public void EnsureThumbVisible(int index)

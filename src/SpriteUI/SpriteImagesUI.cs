@@ -147,7 +147,7 @@ namespace GameWizard.SpriteUI
 
         public override int GetThumbSize()
         {
-            return this.ThumbsControl.Height - 6 - 2 - SystemInformation.HorizontalScrollBarHeight;
+            return this.ThumbsControl.Height - ConstantsUI.THUMB_SPACE - 2 - SystemInformation.HorizontalScrollBarHeight;
         }
 
 
