@@ -768,8 +768,8 @@ namespace GameWizard.SpriteUI
             float signWidth = MathUtils.Sign(Width);
             float signHeight = MathUtils.Sign(Height);
 
-            float zoom = 1 / SpriteUI.Zoom;
-            float resizeBoxSize = ConstantsUI.CORNER_SIZE * zoom;
+            float pixelSize = 1 / SpriteUI.Zoom;
+            float resizeBoxSize = ConstantsUI.CORNER_SIZE * pixelSize;
 
             m_RectF.X = -resizeBoxSize * signWidth / 2 + x;
             m_RectF.Y = -resizeBoxSize * signHeight / 2 + y;
