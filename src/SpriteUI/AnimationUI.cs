@@ -71,14 +71,14 @@ namespace GameWizard.SpriteUI
             }
         }
 
-        public FrameLinkUI GetFrameLinkByModule(FrameUI mod)
+        public FrameLinkUI GetFrameLinkByFrame(FrameUI frame)
         {
             foreach (EntityUI ent in Items)
             {
                 if (ent is FrameLinkUI)
                 {
                     FrameLinkUI fl = ent as FrameLinkUI;
-                    if (fl.FrameID == mod.Id)
+                    if (fl.FrameID == frame.Id)
                     {
                         return fl;
                     }

@@ -448,7 +448,7 @@ namespace GameWizard.SpriteUI
 						{
 							do
 							{
-								fl = a.GetFrameLinkByModule(entity as FrameUI);
+								fl = a.GetFrameLinkByFrame(entity as FrameUI);
 								if (fl != null)
 								{
 									RemoveItem(fl);
