@@ -506,8 +506,7 @@ namespace GameWizard.SpriteUI
 
             g.ScaleTransform(MathUtils.Sign(Width), MathUtils.Sign(Height));
 
-            PixelOffsetMode PixelOffsetMode;
-            PixelOffsetMode = g.PixelOffsetMode;
+            PixelOffsetMode prevPixelOffsetMode = g.PixelOffsetMode;
             g.PixelOffsetMode = PixelOffsetMode.None;
             ThreadingUtils.Lock(m_Pen, "ModuleLink::DrawSelection");
             m_Pen.Color = Color.Red;
@@ -521,7 +520,7 @@ namespace GameWizard.SpriteUI
                 DrawCenter(g, 0, 0);
 
             RevertTransforms(ref g, eTransforms.Translate);
-            g.PixelOffsetMode = PixelOffsetMode;
+            g.PixelOffsetMode = prevPixelOffsetMode;
         }
 
         public override void DrawInRectangle(Graphics g, RectangleF srcRect, RectangleF dstRect)
