@@ -550,30 +550,30 @@ namespace GameWizard.SpriteUI
 
             RectangleF r = this.GetBBox();
 
-            m_RectF.X = m_RectF.Y = -6.0f * DrawSize / 2.0f;
+            m_RectF.X = m_RectF.Y = -ConstantsUI.CORNER_SIZE * DrawSize / 2.0f;
 
             m_RectF.X += r.X - this.X;
             m_RectF.Y += r.Y - this.Y;
 
-            m_RectF.Width = m_RectF.Height = 6.0f * DrawSize + DrawSize;
+            m_RectF.Width = m_RectF.Height = ConstantsUI.CORNER_SIZE * DrawSize + DrawSize;
 
             m_SolidBrush.Color = m_ResizeBoxesColor;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
-            m_RectF.X += (float)r.Width / 2.0f;
+            m_RectF.X += r.Width / 2.0f;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
-            m_RectF.X += (float)r.Width / 2.0f;
+            m_RectF.X += r.Width / 2.0f;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
-            m_RectF.Y += (float)r.Height / 2.0f;
+            m_RectF.Y += r.Height / 2.0f;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
-            m_RectF.Y += (float)r.Height / 2.0f;
+            m_RectF.Y += r.Height / 2.0f;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
-            m_RectF.X -= (float)r.Width / 2.0f;
-            GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
-
-            m_RectF.X -= (float)r.Width / 2.0f;
+            m_RectF.X -= r.Width / 2.0f;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
 
-            m_RectF.Y -= (float)r.Height / 2.0f;
+            m_RectF.X -= r.Width / 2.0f;
+            GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
+
+            m_RectF.Y -= r.Height / 2.0f;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
 
             // restore transforms
@@ -1360,8 +1360,7 @@ namespace GameWizard.SpriteUI
             EntityUI.m_PointsF[0] = ScreenPoint;
             matrix.TransformPoints(EntityUI.m_PointsF);
 
-            eResizeDirection result = this.ScaleTestWP(ref EntityUI.m_PointsF[0]);
-            return result;
+            return this.ScaleTestWP(ref EntityUI.m_PointsF[0]);
         }
 
         /// <summary>
@@ -1381,7 +1380,7 @@ namespace GameWizard.SpriteUI
             float h = BBox.Height;
 
             float pixelSize = 1.0f / this.SpriteUI.Zoom;
-            float pixelsDraw = 6 * pixelSize;
+            float pixelsDraw = ConstantsUI.CORNER_SIZE * pixelSize;
             // Scale horizontal
             m_RectF.X = -pixelsDraw / 2.0f + x;
             m_RectF.Y = -pixelsDraw / 2.0f + y;

@@ -50,8 +50,7 @@ namespace GameWizard.SpriteUI
             }
             for (int i = 0; i < frm.Entity.Count; i++)
             {
-                ModuleLink el = frm.Entity.Items[i];
-                ModuleLinkUI el_ui = new ModuleLinkUI(el);
+                ModuleLinkUI el_ui = new ModuleLinkUI(frm.Entity.Items[i]);
                 frm.AddModuleLink(el_ui);
             }
             if (!SpriteUI.loading && frm.Entity.Count > 0)
@@ -87,8 +86,7 @@ namespace GameWizard.SpriteUI
 
         public override int GetThumbSize()
         {
-            int ret = ThumbsControl.Height - 6 - 2 - SystemInformation.HorizontalScrollBarHeight;
-            return ret;
+            return ThumbsControl.Height - ConstantsUI.THUMB_SPACE - 2 - SystemInformation.HorizontalScrollBarHeight;
         }
         
         public void EnsureThumbVisible(int index)
@@ -122,8 +120,7 @@ namespace GameWizard.SpriteUI
 
         private void AddThumb(int index)
         {
-            int size = GetThumbSize();
-            int step = size;
+            int step = GetThumbSize();
             PictureBox pb = new PictureBox();
             pb.Location = new Point((step + 3) * ThumbsControl.Controls.Count + 3 + ThumbsControl.AutoScrollPosition.X, 3);
             pb.Height = step;
@@ -148,8 +145,7 @@ namespace GameWizard.SpriteUI
 
         private void ResizeThumbs()
         {
-            int size = GetThumbSize();
-            int step = size;
+            int step = GetThumbSize();
             for (int i = 0; i < thumbs.Count; i++)
             {
                 PictureBox pb = thumbs[i];

@@ -478,8 +478,8 @@ namespace GameWizard.SpriteUI
 
             float pixel = GraphicUtils.GetPixelSize(g);
             var rect = GetBBox();
-            m_RectF.X = m_RectF.Y = -(6 * pixel) / 2;
-            m_RectF.Width = m_RectF.Height = (6 * pixel) + pixel;
+            m_RectF.X = m_RectF.Y = -(ConstantsUI.CORNER_SIZE * pixel) / 2;
+            m_RectF.Width = m_RectF.Height = (ConstantsUI.CORNER_SIZE * pixel) + pixel;
             m_SolidBrush.Color = m_ResizeBoxesColor;
             GraphicUtils.FillRectangle(g, m_SolidBrush, m_RectF);
 
@@ -506,8 +506,7 @@ namespace GameWizard.SpriteUI
 
             g.ScaleTransform(MathUtils.Sign(Width), MathUtils.Sign(Height));
 
-            PixelOffsetMode PixelOffsetMode;
-            PixelOffsetMode = g.PixelOffsetMode;
+            PixelOffsetMode prevPixelOffsetMode = g.PixelOffsetMode;
             g.PixelOffsetMode = PixelOffsetMode.None;
             ThreadingUtils.Lock(m_Pen, "ModuleLink::DrawSelection");
             m_Pen.Color = Color.Red;
@@ -521,7 +520,7 @@ namespace GameWizard.SpriteUI
                 DrawCenter(g, 0, 0);
 
             RevertTransforms(ref g, eTransforms.Translate);
-            g.PixelOffsetMode = PixelOffsetMode;
+            g.PixelOffsetMode = prevPixelOffsetMode;
         }
 
         public override void DrawInRectangle(Graphics g, RectangleF srcRect, RectangleF dstRect)
@@ -753,8 +752,7 @@ namespace GameWizard.SpriteUI
             matrix.Invert();
             m_PointsF[0] = ScreenPoint;
             matrix.TransformPoints(m_PointsF);
-            eResizeDirection direction = ScaleTestWP(ref m_PointsF[0]);
-            return direction;
+            return ScaleTestWP(ref m_PointsF[0]);
         }
 
         private eResizeDirection ScaleTestWP(ref PointF wp)
@@ -769,8 +767,8 @@ namespace GameWizard.SpriteUI
             float signWidth = MathUtils.Sign(Width);
             float signHeight = MathUtils.Sign(Height);
 
-            float zoom = 1 / SpriteUI.Zoom;
-            float resizeBoxSize = 6 * zoom;
+            float pixelSize = 1 / SpriteUI.Zoom;
+            float resizeBoxSize = ConstantsUI.CORNER_SIZE * pixelSize;
 
             m_RectF.X = -resizeBoxSize * signWidth / 2 + x;
             m_RectF.Y = -resizeBoxSize * signHeight / 2 + y;

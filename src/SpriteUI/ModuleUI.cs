@@ -443,8 +443,8 @@ namespace GameWizard.SpriteUI
                         GraphicUtils.FillRectangle(g, m_SolidBrush, X, Y, Width, Height);
                     }
 
-                    m_RectF.X = m_RectF.Y = -6 * pixelSize / 2;
-                    m_RectF.Width = m_RectF.Height = 6 * pixelSize + pixelSize;
+                    m_RectF.X = m_RectF.Y = -ConstantsUI.CORNER_SIZE * pixelSize / 2;
+                    m_RectF.Width = m_RectF.Height = ConstantsUI.CORNER_SIZE * pixelSize + pixelSize;
 
                     m_RectF.X += X;
                     m_RectF.Y += Y;
@@ -506,7 +506,7 @@ namespace GameWizard.SpriteUI
                 else
                 {
                     // We keep the Scale factor
-                    float ss = (float)dstRect.Height / srcRect.Height;
+                    float ss = dstRect.Height / srcRect.Height;
 
                     // dstTst = size of the scaled bitmap 
                     dstRect.X += (int)(dstRect.Width - srcRect.Width * ss) / 2;
@@ -525,7 +525,7 @@ namespace GameWizard.SpriteUI
                 if (srcRect.Height < dstRect.Height)
                 {
                     // We keep the Scale factor
-                    float ss = (float)dstRect.Width / srcRect.Width;
+                    float ss = dstRect.Width / srcRect.Width;
 
                     // dstTst = size of the scaled bitmap 
                     dstRect.X += 0;
@@ -544,8 +544,8 @@ namespace GameWizard.SpriteUI
                      * We keep the Scale factor
                      */
                     // Scaled size
-                    int rw = (int)((float)dstRect.Width * (float)srcRect.Width / System.Math.Max(srcRect.Width, srcRect.Height));
-                    int rh = (int)((float)dstRect.Height * (float)srcRect.Height / System.Math.Max(srcRect.Width, srcRect.Height));
+                    int rw = (int)(dstRect.Width * srcRect.Width / System.Math.Max(srcRect.Width, srcRect.Height));
+                    int rh = (int)(dstRect.Height * srcRect.Height / System.Math.Max(srcRect.Width, srcRect.Height));
 
                     dstRect.X += (dstRect.Width - rw) / 2;
                     dstRect.Y += (dstRect.Height - rh) / 2;
@@ -702,7 +702,7 @@ namespace GameWizard.SpriteUI
             float h = Height;
             float pixelSize = 1 / SpriteUI.Zoom;
 
-            float boxSize = 6 * pixelSize;
+            float boxSize = ConstantsUI.CORNER_SIZE * pixelSize;
             m_RectF.X = -boxSize / 2 + x;
             m_RectF.Y = -boxSize / 2 + y;
             m_RectF.Width = boxSize + pixelSize + w;
